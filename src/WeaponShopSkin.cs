@@ -1,0 +1,6 @@
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+[System.Serializable]
+public class WeaponShopSkin {
+	public ShopParamItems Weaponskin;
+}
