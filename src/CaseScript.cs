@@ -480,7 +480,7 @@ public class CaseScript : MonoBehaviour
                     _Obj.transform.SetParent(CaseOpen.CENTRBOX.transform);
 
                     ShopParamItems Item = CaseFirstObject1[i].GetComponent<ShopParamItems>();
-                    if (Item.catalogVersion == ShopParamItems.CatalogVersion.Cars)
+                    if (Item.catalogVersion == ShopParamItems.CatalogVersion.Car)
                     {
                         _Obj.transform.localPosition = new Vector3(0, 3, 0);
                         _Obj.transform.localRotation = Quaternion.Euler(0, 50, 0);

@@ -18,5 +18,6 @@ public enum LoadingScene {
   f_SpaceStation,
   f_Samurai,
   f_Island,
-  f_Egypt
+  f_Egypt,
+  Lobby18
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PlayFab;
-using Photon;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;

@@ -1,0 +1,83 @@
+// Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.EventSystems): data holders only. Nothing is
+// drawn; a click is the host calling the handler that the scene wires to the button.
+// Not Unity's code: a plain replacement written from the calls this project makes.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta;
+        public Vector2 anchoredPosition
+        {
+            get => localPosition;
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+        public RectTransform rectTransform => gameObject.GetComponent<RectTransform>() ?? gameObject.AddComponent<RectTransform>();
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+    }
+
+    public class RawImage : Graphic
+    {
+        public Texture texture;
+    }
+
+    public class Selectable : Behaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable { }
+
+    public class InputField : Selectable
+    {
+        public string text = "";
+    }
+
+    public class Dropdown : Selectable
+    {
+        public int value;
+    }
+
+    public class Slider : Selectable
+    {
+        public float value, minValue, maxValue = 1f;
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn;
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+
+    public class PointerEventData
+    {
+        public Vector2 delta, position;
+    }
+}
