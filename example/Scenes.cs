@@ -206,6 +206,9 @@ public static class Scenes
         CheckWeapon checkWeapon = Add<CheckWeapon>("AK-47Button", canvas);
         checkWeapon.m_NameWeapon = "AK-47_Skin";
         checkWeapon.count = 3;
+        CheckWeapon notOwned = Add<CheckWeapon>("P90Button", canvas);
+        notOwned.m_NameWeapon = "P90_Skin";
+        notOwned.count = 2;
         FillAll();
     }
 
