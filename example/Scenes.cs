@@ -245,17 +245,46 @@ public static class Scenes
         FillAll();
     }
 
-    /// <summary>Every map: the manager with its spawn points, a ground to stand and aim on.</summary>
+    /// <summary>Places a prefab in the scene under its own name, as a scene's prefab instance.</summary>
+    public static GameObject Place(string prefab, Vector3 position)
+    {
+        var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>(prefab), position, Quaternion.identity);
+        go.name = prefab;
+        return go;
+    }
+
+    static GameObject Block(string name, string tag, Vector3 position, Vector3 size, bool trigger = false)
+    {
+        GameObject go = Go(name);
+        go.tag = tag;
+        go.transform.position = position;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.isTrigger = trigger;
+        return go;
+    }
+
+    /// <summary>Every map: the manager with its spawn points, a ground to stand and aim on, props and vehicles.</summary>
     public static void Map()
     {
-        GameObject ground = Go("Ground");
-        ground.AddComponent<BoxCollider>().size = new Vector3(400, 1, 400);
-        ground.transform.position = new Vector3(0, -0.5f, 0);
+        Block("Ground", "Untagged", new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400));
         Manager manager = Add<Manager>("Manager");
         manager.s_SaveAndLoad = manager.gameObject.AddComponent<SaveAndLoad>();
         manager.SpawnPoints = new[] { Go("Spawn1").transform, Go("Spawn2").transform };
         manager.SpawnPoints[0].position = new Vector3(0, 1, 0);
-        manager.SpawnPoints[1].position = new Vector3(10, 1, 0);
+        manager.SpawnPoints[1].position = new Vector3(-20, 1, 0);
+        Place("Props1", new Vector3(4, 0.5f, 6));
+        Place("Car1", new Vector3(0, 0.75f, 12));
+        Block("JumpBlock", "JumpBlock", new Vector3(30, 0.25f, 0), new Vector3(2, 0.5f, 2));
+        Block("UnJumpBlock", "UnJumpBlock", new Vector3(30, 3, 10), new Vector3(2, 2, 2), true);
+        LocalManager local = Add<LocalManager>("LocalManager");
+        local.LanguageSprite = new[] { Art<Sprite>("FlagRu"), Art<Sprite>("FlagEn") };
+        GameObject packs = Go("Packs");
+        OpenPackItems pack = Add<OpenPackItems>("CarsPack", packs);
+        pack.namePack = "PackCars";
+        pack.OpenSrocl = Go("CarsScroll", packs, false);
+        pack.CloseScrols = new[] { Go("PropsScroll", packs), Go("WeaponsScroll", packs) };
+        if (Application.loadedLevelName == "dm_Battlepost") Block("ShieldFieldDM", "Untagged", new Vector3(-30, 0.25f, 0), new Vector3(4, 0.5f, 4));
         FillAll();
     }
 }

@@ -352,4 +352,28 @@ public class MenuTests
         detect.Load(file);
         Assert.True(Engine.QuitRequested);
     }
+
+    [Fact]
+    public void PacksOpenWhenOwnedOrFreeElseTheChatSaysSo()
+    {
+        Play.Reset();
+        PlayerPrefs.SetInt("lang", (int)LocalManager.LangType.en);
+        Engine.Load("f_desert");
+        Play.Frames();
+        OpenPackItems pack = Play.Find<OpenPackItems>();
+        PlayerOthers others = Manager.Instance.PlayerSetup.s_PlayerOthers;
+
+        pack.OpenPack();
+        Assert.False(pack.OpenSrocl.activeSelf);
+        Assert.Equal("ERROR : You don't have it", others.AllMessageInChat[0].GetComponent<Text>().text);
+
+        LocalManager.Instance.NextLanguage();
+        pack.OpenPack();
+        Assert.Equal("ERROR : У вас его нет", others.AllMessageInChat[1].GetComponent<Text>().text);
+
+        ObscuredPrefs.SetInt("PackCars", 0);
+        pack.OpenPack();
+        Assert.True(pack.OpenSrocl.activeSelf);
+        Assert.False(pack.CloseScrols[0].activeSelf);
+    }
 }

@@ -11,7 +11,7 @@ using Xunit;
 
 public static class Play
 {
-    public static void Start(string scene)
+    public static void Reset()
     {
         Engine.Reset();
         ObscuredPrefs.DeleteAll();
@@ -20,8 +20,40 @@ public static class Play
         PlayFabServer.Reset();
         Appodeal.Unload();
         CrossPlatformInputManager.ResetButtons();
+        SavesAllFunctions.Local = false;
         Scenes.Register();
+    }
+
+    public static void Start(string scene)
+    {
+        Reset();
         Engine.Load(scene);
+    }
+
+    /// <summary>Joins a room of that game mode on the loopback server, then loads the map in it.</summary>
+    public static PlayerSetup InRoom(int mode, string map = "f_desert", bool reset = true)
+    {
+        if (reset) Reset();
+        PhotonNetwork.playerName = "Me";
+        PhotonNetwork.ConnectToRegion(CloudRegionCode.eu, "1.0");
+        Engine.Step();
+        var options = new RoomOptions { maxPlayers = 8, customRoomProperties = new ExitGames.Client.Photon.Hashtable() };
+        options.customRoomProperties.Add("C1", mode);
+        options.customRoomProperties.Add("C0", 1);
+        options.customRoomProperties.Add("CurrentProps", 0);
+        PhotonNetwork.CreateRoom("Room", options, TypedLobby.Default);
+        Engine.Step();
+        Engine.Load(map);
+        Frames();
+        return Manager.Instance.PlayerSetup;
+    }
+
+    /// <summary>Starts a map in single play and returns the local player after its first frame.</summary>
+    public static PlayerSetup Single(string map = "f_desert")
+    {
+        Start(map);
+        Frames();
+        return Manager.Instance.PlayerSetup;
     }
 
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
@@ -29,5 +61,24 @@ public static class Play
     public static void Frames(int n = 1)
     {
         for (int i = 0; i < n; i++) Engine.Step();
+    }
+
+    public static void Button(string name)
+    {
+        CrossPlatformInputManager.SetButtonDown(name);
+        Engine.Step();
+    }
+
+    public static void Release(string name)
+    {
+        CrossPlatformInputManager.SetButtonUp(name);
+        Engine.Step();
+    }
+
+    /// <summary>Puts the player at a place, looking along +z and down by that many degrees.</summary>
+    public static void Aim(PlayerSetup player, Vector3 position, float down)
+    {
+        player.transform.position = position;
+        player.m_Camera.transform.localRotation = Quaternion.Euler(down, 0, 0);
     }
 }

@@ -104,12 +104,18 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += Time.fixedDeltaTime;
             foreach (Action a in nextFrame.ToList()) { nextFrame.Remove(a); Guard(a); }
-            foreach (MonoBehaviour b in Live())
-                if (!b.m_Started && b.isActiveAndEnabled)
-                {
-                    b.m_Started = true;
-                    if (Call(b, "Start") is IEnumerator e) StartCoroutine(b, e, null);
-                }
+            // Objects made by a Start get their own Start in the same frame, before any Update.
+            for (int round = 0; round < 10; round++)
+            {
+                var starting = Live().Where(b => !b.m_Started && b.isActiveAndEnabled).ToList();
+                if (starting.Count == 0) break;
+                foreach (MonoBehaviour b in starting)
+                    if (!b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
+                    {
+                        b.m_Started = true;
+                        if (Call(b, "Start") is IEnumerator e) StartCoroutine(b, e, null);
+                    }
+            }
             Physics.Step();
             Pass("FixedUpdate");
             Pass("Update");
