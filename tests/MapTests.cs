@@ -115,6 +115,22 @@ public class MapTests
     }
 
     [Fact]
+    public void RoomShotsAndRocketsGoThroughRpcs()
+    {
+        PlayerSetup player = Play.InRoom(1);
+        Play.Aim(player, new Vector3(0, 1, 0), 5);
+        player.ChangeWeapon(1);
+        player.s_PlayerShooter.Fire();
+        Assert.Equal(970, Car().currentHP);
+        Assert.Contains(PhotonNetwork.SentRpcs, r => r.method == "TakeDamage" && r.target == PhotonTargets.All);
+
+        player.ChangeWeapon(8);
+        player.s_PlayerShooter.Fire();
+        Assert.Contains(PhotonNetwork.SentRpcs, r => r.method == "FireBazooka");
+        Assert.NotNull(Play.Find<Rocket>());
+    }
+
+    [Fact]
     public void BazookaRocketExplodesAndDamagesByTag()
     {
         PlayerSetup player = Play.Single();
@@ -286,6 +302,7 @@ public class MapTests
     {
         PlayerSetup player = Play.Single();
         ItemFunctions prop = GameObject.Find("Props1").GetComponent<ItemFunctions>();
+        Play.Aim(player, new Vector3(0, 1, 0), 0);
         prop.transform.position = new Vector3(0, 1.8f, 5);
 
         Play.Button("Fire");
