@@ -45,6 +45,19 @@ public static class Build
 
     public static T Art<T>(string name) where T : UnityEngine.Object, new() => new T { name = name };
 
+    /// <summary>Registers a prefab whose build keeps apart from the scene being built around it.</summary>
+    public static void Prefab(string name, Func<GameObject> build) => Engine.Prefab(name, () =>
+    {
+        var outer = made.ToList();
+        made.Clear();
+        try { return build(); }
+        finally
+        {
+            made.Clear();
+            made.AddRange(outer);
+        }
+    });
+
     /// <summary>Fills the empty reference fields of every project behaviour built since the last call.</summary>
     public static void FillAll()
     {

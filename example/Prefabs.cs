@@ -17,21 +17,21 @@ public static class Prefabs
 
     public static void Register()
     {
-        Engine.Prefab("ServerInfo", ServerInfo);
+        Prefab("ServerInfo", ServerInfo);
         for (int i = 0; i < 6; i++)
         {
             int index = i;
-            Engine.Prefab("CaseItem" + i, () => CaseItem(index));
+            Prefab("CaseItem" + i, () => CaseItem(index));
         }
-        Engine.Prefab("Player", Player);
-        Engine.Prefab("PlayerSkins", PlayerSkins);
-        Engine.Prefab("Impact", () => Go("Impact", (Transform)null, false));
-        Engine.Prefab("Explosion", () => Add<ParticleSystem>("Explosion").gameObject);
-        Engine.Prefab("Rocket", Rocket);
-        Engine.Prefab("ChatLine", () => Ui<Text>("ChatLine", null).gameObject);
-        Engine.Prefab("PlayerListItem", PlayerListItem);
-        foreach (string prop in Props) Engine.Prefab(prop, () => Prop(prop));
-        foreach (string vehicle in Vehicles) Engine.Prefab(vehicle, () => Vehicle(vehicle));
+        Prefab("Player", Player);
+        Prefab("PlayerSkins", PlayerSkins);
+        Prefab("Impact", () => Go("Impact", (Transform)null, false));
+        Prefab("Explosion", () => Add<ParticleSystem>("Explosion").gameObject);
+        Prefab("Rocket", Rocket);
+        Prefab("ChatLine", () => Ui<Text>("ChatLine", null).gameObject);
+        Prefab("PlayerListItem", PlayerListItem);
+        foreach (string prop in Props) Prefab(prop, () => Prop(prop));
+        foreach (string vehicle in Vehicles) Prefab(vehicle, () => Vehicle(vehicle));
     }
 
     static GameObject ServerInfo()

@@ -28,6 +28,22 @@ public static class Scenes
         PlayFabServer.InitialBalances["CR"] = 100;
         PlayFabServer.RegisterCoupon("WELCOME", "Car2");
         PlayFabServer.RegisterContainer("StarterPack", new Dictionary<string, int> { { "SC", 5000 } }, "Bike1");
+        ServerRoom("Sandbox", 1, 3, "", 2, 10, 3);
+        ServerRoom("Friends", 4, 1, "1234", 4, 6, 1);
+        ServerRoom("Parkour", 2, 1, "", 1, 2, 2);
+    }
+
+    /// <summary>A room held by other players on the stand-in server, as the lobby lists it.</summary>
+    static void ServerRoom(string name, int mode, int map, string password, int time, int maxPlayers, int players)
+    {
+        var options = new RoomOptions { maxPlayers = (byte)maxPlayers, customRoomProperties = new ExitGames.Client.Photon.Hashtable() };
+        options.customRoomProperties.Add("C1", mode);
+        options.customRoomProperties.Add("C0", map);
+        options.customRoomProperties.Add("Password", password);
+        options.customRoomProperties.Add("TimeDay", time);
+        options.customRoomProperties.Add("CurrentProps", 0);
+        options.customRoomPropertiesForLobby = new[] { "C1", "C0", "Password", "TimeDay" };
+        PhotonNetwork.AddServerRoom(name, options, players);
     }
 
     public static void LoadingScene()
@@ -239,7 +255,8 @@ public static class Scenes
             MaxPlayersButton = new[] { Ui<Image>("Max4", canvas), Ui<Image>("Max8", canvas) },
             PlayerCountSlider = Ui<Slider>("PlayerCountSlider", canvas),
             BunyHopDropDown = Ui<Dropdown>("BunyHopDropDown", canvas, false),
-            DeathMachDropDown = Ui<Dropdown>("DeathMachDropDown", canvas, false)
+            DeathMachDropDown = Ui<Dropdown>("DeathMachDropDown", canvas, false),
+            PasswrodFieldJoin = Ui<InputField>("PasswordJoin", canvas)
         };
         lobby._menupanel.PlayerCountSlider.maxValue = 10.4f;
         FillAll();
