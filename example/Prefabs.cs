@@ -56,6 +56,7 @@ public static class Prefabs
         GameObject go = item.gameObject;
         go.AddComponent<Image>();
         go.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
+        go.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
         go.tag = index == 3 ? "Red" : index == 4 ? "Yellow" : "Untagged";
         item.wsMoney = new Money();
         item.wsItem = new WSItem();

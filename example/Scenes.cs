@@ -175,16 +175,22 @@ public static class Scenes
         };
         shops.WeaponItems[3].WeaponSkins[1].Weaponskin.byCrazyWar = true;
 
+        // The roulette: cells lined up along the strip, the marker's ray going up from the case script.
         CaseScript cases = Add<CaseScript>("Cases", canvas);
+        cases.transform.position = new Vector3(0, -200, 0);
+        cases.scrollSpeed = -2500;
         cases.gameObject.AddComponent<AudioSource>();
         CaseOpen caseOpen = cases.gameObject.AddComponent<CaseOpen>();
         caseOpen.CaseScript = cases;
         caseOpen.PurshcaeObj = Go("PurshcaeObj", canvas, false);
+        caseOpen.CENTRBOX = Go("CENTRBOX", canvas);
         caseOpen.Boxes = new GameObject[6];
         for (int i = 0; i < 6; i++) caseOpen.Boxes[i] = Engine.Asset("Box" + i, b => b.AddComponent<Animator>());
         cases.MenuCase = Go("MenuCase", canvas, false);
         cases.dropPan = Go("DropPan", canvas, false);
         cases.sp = Ui<ScrollScript>("Roulette", canvas).gameObject;
+        cases.sp.AddComponent<HorizontalLayoutGroup>().spacing = 10;
+        cases.sp.GetComponent<RectTransform>().anchoredPosition = new Vector2(-250, -90);
         cases.sp.GetComponent<ScrollScript>().cs = cases;
         cases.sp.SetActive(false);
         cases.prefabs = new WeaponCaseItem[6];

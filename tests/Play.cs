@@ -13,6 +13,7 @@ public static class Play
 {
     public static void Reset()
     {
+        System.Environment.SetEnvironmentVariable("GOOGLE_PLAY_ACCOUNT", null);
         Engine.Reset();
         ObscuredPrefs.DeleteAll();
         PlayerPrefs.DeleteAll();

@@ -67,10 +67,30 @@ namespace UnityEngine.UI
     {
         public bool isOn;
     }
+
+    /// <summary>Lines its active children up from left to right by their widths, once a frame.</summary>
+    public class HorizontalLayoutGroup : EventSystems.UIBehaviour
+    {
+        public float spacing;
+
+        void LateUpdate()
+        {
+            float x = 0;
+            foreach (Transform child in transform)
+            {
+                if (!child.gameObject.activeSelf) continue;
+                float width = child is RectTransform r ? r.sizeDelta.x : 0;
+                child.localPosition = new Vector3(x + width / 2, 0, 0);
+                x += width + spacing;
+            }
+        }
+    }
 }
 
 namespace UnityEngine.EventSystems
 {
+    public class UIBehaviour : MonoBehaviour { }
+
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
