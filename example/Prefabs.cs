@@ -85,13 +85,15 @@ public static class Prefabs
         return rocket.gameObject;
     }
 
-    static GameObject Body(string name, string tag, string layer, Vector3 size)
+    static GameObject Body(string name, string tag, string layer, Vector3 size, float mass)
     {
         GameObject go = Go(name);
         go.tag = tag;
         go.layer = LayerMask.NameToLayer(layer);
         go.AddComponent<PhotonView>();
-        go.AddComponent<Rigidbody>();
+        Rigidbody body = go.AddComponent<Rigidbody>();
+        body.mass = mass;
+        body.drag = 1;
         go.AddComponent<BoxCollider>().size = size;
         go.AddComponent<ItemFunctions>();
         return go;
@@ -99,7 +101,7 @@ public static class Prefabs
 
     static GameObject Prop(string name)
     {
-        GameObject go = Body(name, "Item", "Item", Vector3.one);
+        GameObject go = Body(name, "Item", "Item", Vector3.one, 20);
         if (name == "PropsChair")
         {
             SitDownItem seat = go.AddComponent<SitDownItem>();
@@ -121,7 +123,7 @@ public static class Prefabs
     static GameObject Vehicle(string name)
     {
         string tag = name.StartsWith("Car") ? "Car" : name.StartsWith("Bike") ? "Bike" : name.StartsWith("Heli") ? "Helicopter" : name.StartsWith("Air") ? "AirCraft" : "Ship";
-        GameObject go = Body(name, tag, "Vehicle", new Vector3(2, 1.5f, 4));
+        GameObject go = Body(name, tag, "Vehicle", new Vector3(2, 1.5f, 4), 1500);
         Transport transport;
         switch (tag)
         {
@@ -191,7 +193,9 @@ public static class Prefabs
         root.tag = "Player";
         root.layer = LayerMask.NameToLayer("Player");
         root.AddComponent<PhotonView>();
-        root.AddComponent<Rigidbody>();
+        Rigidbody rigidbody = root.AddComponent<Rigidbody>();
+        rigidbody.mass = 70;
+        rigidbody.drag = 1;
         CapsuleCollider capsule = root.AddComponent<CapsuleCollider>();
         RigidbodyFirstPersonController controller = root.AddComponent<RigidbodyFirstPersonController>();
         PlayerSetup setup = root.AddComponent<PlayerSetup>();
@@ -267,6 +271,10 @@ public static class Prefabs
             CanvasAirCraftController = Go("CanvasAirCraftController", canvas, false),
             CanvasShipController = Go("CanvasShipController", canvas, false)
         };
+        MobileAirCraftAXis planeAxis = setup.c_EscapeMenu.CanvasAirCraftController.AddComponent<MobileAirCraftAXis>();
+        planeAxis.TurnOn = Go("EngineOn", planeAxis.gameObject);
+        planeAxis.TuronOff = Go("EngineOff", planeAxis.gameObject, false);
+        setup.c_EscapeMenu.CanvasShipController.AddComponent<ShipContollerAxis>();
         setup.HpPlayerSlider = Ui<Slider>("HpSlider", hud);
         setup.TextHpPlayer = Text("HpText", hud);
         setup.m_TouchPad = Add<TouchPad>("TouchPad", hud);

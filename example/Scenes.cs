@@ -189,7 +189,7 @@ public static class Scenes
         cases.MenuCase = Go("MenuCase", canvas, false);
         cases.dropPan = Go("DropPan", canvas, false);
         cases.sp = Ui<ScrollScript>("Roulette", canvas).gameObject;
-        cases.sp.AddComponent<HorizontalLayoutGroup>().spacing = 10;
+        cases.sp.AddComponent<HorizontalLayoutGroup>();
         cases.sp.GetComponent<RectTransform>().anchoredPosition = new Vector2(-250, -90);
         cases.sp.GetComponent<ScrollScript>().cs = cases;
         cases.sp.SetActive(false);
@@ -268,6 +268,41 @@ public static class Scenes
         FillAll();
     }
 
+    /// <summary>The map's moving world: the role-play bus on its route, a train, a shield field, turning and scrolling things.</summary>
+    static void World()
+    {
+        Transform[] route = new Transform[3];
+        Vector3[] points = { new Vector3(60, 0.75f, 20), new Vector3(80, 0.75f, 20), new Vector3(80, 0.75f, 0) };
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject point = Block("Waypoint" + i, "Untagged", points[i], new Vector3(2, 2, 2), true);
+            point.AddComponent<Waypoints>().BusStop = i == 1;
+            route[i] = point.transform;
+        }
+        GameObject bus = Place("Car1", new Vector3(60, 0.75f, 0));
+        bus.name = "Bus";
+        BusRP busRP = bus.AddComponent<BusRP>();
+        busRP.CheckPoints = route;
+
+        TrainSimulator train = Add<TrainSimulator>("Train");
+        train.waypoinContainer = Go("TrainWaypoints");
+        for (int i = 0; i < 4; i++) Go("Rail" + i, train.waypoinContainer).transform.position = new Vector3(i * 20, 0.5f, -40);
+        train.trainparts = new[] { Go("Locomotive"), Go("Wagon") };
+        train.trainparts[0].transform.position = new Vector3(0, 0.5f, -40);
+        train.trainparts[1].transform.position = new Vector3(-6, 0.5f, -40);
+        train.startCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        train.speed = 10;
+
+        SheldField shield = Add<SheldField>("ShieldField");
+        shield.gameObject.AddComponent<PhotonView>();
+        shield.MeshGameObject = Go("ShieldMesh", shield.gameObject);
+        shield.audioSource = new[] { shield.gameObject.AddComponent<AudioSource>() };
+        Add<RotateObjectXYZ>("Windmill").axis = RotateObjectXYZ.Axis.y;
+        Add<RotateObject>("Fan");
+        Add<TilesUpdate>("Water").gameObject.AddComponent<MeshRenderer>();
+        Add<SkyboxCamera>("SkyboxCamera").gameObject.AddComponent<Camera>();
+    }
+
     /// <summary>Places a prefab in the scene under its own name, as a scene's prefab instance.</summary>
     public static GameObject Place(string prefab, Vector3 position)
     {
@@ -298,6 +333,13 @@ public static class Scenes
         manager.SpawnPoints[1].position = new Vector3(-20, 1, 0);
         Place("Props1", new Vector3(4, 0.5f, 6));
         Place("Car1", new Vector3(0, 0.75f, 12));
+        Place("Helicopter1", new Vector3(-12, 0.75f, 12));
+        Place("Bike1", new Vector3(12, 0.75f, 12));
+        Place("AirCraft1", new Vector3(24, 0.75f, 12));
+        Place("Ship1", new Vector3(-24, 0.75f, 12));
+        Place("PropsChair", new Vector3(40, 0.5f, 6));
+        Place("PropsDoor", new Vector3(46, 0.5f, 6));
+        World();
         Block("JumpBlock", "JumpBlock", new Vector3(30, 0.25f, 0), new Vector3(2, 0.5f, 2));
         Block("UnJumpBlock", "UnJumpBlock", new Vector3(30, 3, 10), new Vector3(2, 2, 2), true);
         LocalManager local = Add<LocalManager>("LocalManager");

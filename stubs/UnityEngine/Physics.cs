@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's physics: axis-aligned box colliders, raycasts, overlap tests,
-// trigger and collision messages, and rigidbodies that move by their velocity (no gravity).
+// trigger and collision messages, and rigidbodies that move by their velocity, slowed by their
+// drag (no gravity).
 // Not Unity's code: a plain replacement written from the calls this project makes.
 using System;
 using System.Collections.Generic;
@@ -159,7 +160,10 @@ namespace UnityEngine
         {
             foreach (Rigidbody rb in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.m_Components.OfType<Rigidbody>()).ToList())
                 if (!rb.isKinematic && rb.constraints != RigidbodyConstraints.FreezeAll && rb.velocity != Vector3.zero)
+                {
                     rb.position += rb.velocity * Time.fixedDeltaTime;
+                    rb.velocity *= Mathf.Clamp01(1 - rb.drag * Time.fixedDeltaTime);
+                }
 
             var all = Colliders(~0).ToList();
             var now = new HashSet<(Collider, Collider)>();
