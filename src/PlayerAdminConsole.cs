@@ -152,6 +152,7 @@ public class PlayerAdminConsole : Photon.MonoBehaviour
             GivePlayerMoney.transform.SetParent(SpawnMoneyList.transform);
             GivePlayerMoney.transform.localScale = new Vector3(1f, 1f, 1f);
             PlayerListFunction playerListFunction = GivePlayerMoney.GetComponent<PlayerListFunction>();
+            playerListFunction.PlayerID = PhotonNetwork.playerList[i].ID;
             playerListFunction.pLayerName.text = PhotonNetwork.playerList[i].name;
             m_ListPlayerGiveMoneys.Add(GivePlayerMoney);
         }
@@ -174,6 +175,7 @@ public class PlayerAdminConsole : Photon.MonoBehaviour
                 GivePlayerText.transform.SetParent(SpawnObjectList.transform);
                 GivePlayerText.transform.localScale = new Vector3(1f, 1f, 1f);
                 PlayerListFunction playerListFunction = GivePlayerText.GetComponent<PlayerListFunction>();
+                playerListFunction.PlayerID = PhotonNetwork.playerList[i].ID;
                 playerListFunction.pLayerName.text = PhotonNetwork.playerList[i].name;
                 m_ListPlayerGiveObjects.Add(GivePlayerText);
             }

@@ -28,7 +28,7 @@ public class SaveAndLoad : MonoBehaviour
 
     string Format(Vector3 v)
     {
-        return v.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + v.y.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + v.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.###};{1:0.###};{2:0.###}", v.x, v.y, v.z);
     }
 
     XmlAttribute attribute(string name, XmlDocument doc, string value)

@@ -54,6 +54,7 @@ public class VehicleTests
         Assert.True(At<HelicopterPlayerController>("Helicopter1").enabled);
         Assert.True(player.c_EscapeMenu.CanvasHelliController.activeSelf);
         Assert.Equal(At<Transform>("Helicopter1"), player.m_HeliCamera.Target);
+        Assert.Equal(At<Transform>("Helicopter1").position, player.m_HeliCamera.transform.position);
         Engine.Press(KeyCode.E);
         Engine.Run(0.3f);
         Assert.True(At<HelicopterPlayerController>("Helicopter1").Exited);
