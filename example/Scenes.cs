@@ -349,6 +349,11 @@ public static class Scenes
         pack.namePack = "PackCars";
         pack.OpenSrocl = Go("CarsScroll", packs, false);
         pack.CloseScrols = new[] { Go("PropsScroll", packs), Go("WeaponsScroll", packs) };
+        OpenPackItems free = Add<OpenPackItems>("FreePack", packs);
+        free.namePack = "PackProps";
+        free.free = true;
+        free.OpenSrocl = pack.CloseScrols[0];
+        free.CloseScrols = new[] { pack.OpenSrocl, pack.CloseScrols[1] };
         if (Application.loadedLevelName == "dm_Battlepost") Block("ShieldFieldDM", "Untagged", new Vector3(-30, 0.25f, 0), new Vector3(4, 0.5f, 4));
         FillAll();
     }

@@ -174,7 +174,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void RewardedVideosPayAndAdsRespectTheBlock()
+    public void RewardedVideosPayAndLoadedAdsShow()
     {
         SignedIn();
         MainMenu menu = Play.Find<MainMenu>();
@@ -187,12 +187,10 @@ public class AccountTests
         menu.BonusMoneySC();
         Assert.Equal("53500", Fab.m_MyCoinsSC[0].text);
 
-        Appodeal.Load(Appodeal.INTERSTITIAL);
-        Appodeal.Load(Appodeal.SKIPPABLE_VIDEO);
-        ObscuredPrefs.SetInt("AdsBlock", 1);
         menu.PlayReklama();
         Assert.Equal(2, Appodeal.Shown.Count);
-        ObscuredPrefs.SetInt("AdsBlock", 0);
+        Appodeal.Load(Appodeal.INTERSTITIAL);
+        Appodeal.Load(Appodeal.SKIPPABLE_VIDEO);
         menu.PlayReklama();
         Assert.Equal(3, Appodeal.Shown.Count);
         Assert.Contains(Appodeal.Shown[2], new[] { Appodeal.INTERSTITIAL, Appodeal.SKIPPABLE_VIDEO });

@@ -132,9 +132,7 @@ public class InGameTests
     [Fact]
     public void AdminSetsRoomRulesAndGivesMoneyAndVehicles()
     {
-        Play.Reset();
-        ObscuredPrefs.SetInt("ADMIN1", 1);
-        PlayerSetup player = Play.InRoom(1, reset: false);
+        PlayerSetup player = Play.InRoom(1);
         PlayerAdminConsole console = player.s_PlayerAdminConsole;
         PhotonPlayer other = PhotonNetwork.AddPlayer("Other");
 
@@ -143,6 +141,9 @@ public class InGameTests
         Assert.False(player.s_PlayerShooter.b_friendlyFire);
         console.Building(false);
         Assert.False(RoomPropertyFunction.GetBuilding());
+        Assert.False(console.b_build);
+        Assert.Contains(PhotonNetwork.SentRpcs, r => r.method == "RpcBuilding" && r.target == PhotonTargets.All);
+        console.Building(true);
         Assert.True(console.b_build);
 
         console.MoneyPlayerList();
@@ -165,16 +166,6 @@ public class InGameTests
         console.m_ListPlayerGiveObjects[1].GetComponent<PlayerListFunction>().GiveVechile();
         Assert.Equal(new object[] { "Car3" }, PhotonNetwork.SentRpcs.Last().args);
         Assert.Equal(other, PhotonNetwork.SentRpcs.Last().player);
-    }
-
-    [Fact]
-    public void BuildingRuleReachesPlayersWhoAreNotAdmins()
-    {
-        PlayerSetup player = Play.InRoom(1);
-        player.s_PlayerAdminConsole.Building(false);
-        Assert.False(player.s_PlayerAdminConsole.b_build);
-        player.s_PlayerAdminConsole.Building(true);
-        Assert.True(player.s_PlayerAdminConsole.b_build);
     }
 
     [Fact]

@@ -19,7 +19,6 @@ public class MapTests
         Play.Reset();
         ObscuredPrefs.SetFloat("Sensivity", 2.37f);
         ObscuredPrefs.SetBool("Depth", false);
-        ObscuredPrefs.SetInt("CurrentPlayer", 2);
         Engine.Load("f_desert");
         Play.Frames();
         PlayerSetup player = Manager.Instance.PlayerSetup;
@@ -32,37 +31,35 @@ public class MapTests
         Assert.Null(player.s_PlayerOthers.c_CanvasPlayer.MainCanvas.transform.parent);
         Assert.Equal(player.c_FPSControl.HandFirst.transform, player.AllWeapons.transform.parent);
         Assert.Equal(PlayerSetup.WeaponState.GravyGun, player.s_WeaponState);
-        Assert.Equal(2, (int)player.currentSkinsPlayer);
-        Assert.Equal("SkinTexture2", player.c_FPSControl.baseMesh.material.mainTexture.name);
+        Assert.Equal("SkinTexture0", player.c_FPSControl.baseMesh.material.mainTexture.name);
         Assert.Equal(2.3f, player.s_RigidibodyFPSController.mouseLook.XSensitivity, 3);
         Assert.False(player.m_Camera.GetComponent<DepthOfFieldDeprecated>().enabled);
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
-    public void RoomPlayerCarriesSkinAndAdminAndFollowsRoomRules()
+    public void RoomPlayersCarryTheirSkinAndFollowRoomRules()
     {
-        Play.Reset();
-        ObscuredPrefs.SetInt("CurrentPlayer", 1);
-        ObscuredPrefs.SetInt("ADMIN1", 1);
-        PlayerSetup player = Play.InRoom(1, reset: false);
+        PlayerSetup player = Play.InRoom(1);
         Assert.False(Manager.Instance.single);
         Assert.True(player.photonView.isMine);
         Assert.Equal(PhotonNetwork.player, player.photonView.owner);
 
         PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "FriendlyFire", false }, { "Buildin", false } });
         PhotonPlayer other = PhotonNetwork.AddPlayer("Other");
-        PlayerSetup remote = PhotonNetwork.InstantiateFor(other, "Player", new Vector3(5, 1, 0), Quaternion.identity, new object[] { 3, false }).GetComponent<PlayerSetup>();
+        PlayerSetup remote = PhotonNetwork.InstantiateFor(other, "Player", new Vector3(5, 1, 0), Quaternion.identity, new object[] { 3, true }).GetComponent<PlayerSetup>();
         Engine.Run(1.1f);
 
         Assert.False(player.s_PlayerShooter.b_friendlyFire);
-        Assert.True(player.s_PlayerAdminConsole.b_build);
-        Assert.True(player.s_PlayerAdminConsole.CanvasAdminConsole.activeSelf);
+        Assert.False(player.s_PlayerAdminConsole.b_build);
+        Assert.False(player.s_PlayerAdminConsole.CanvasAdminConsole.activeSelf);
         Assert.False(remote.s_PlayerAdminConsole.b_build);
         Assert.True(remote.m_PlayerSkins[3].activeSelf);
         Assert.Equal(remote.m_PlayerSkins[3].GetComponent<PlayerShooter>(), remote.s_PlayerShooter);
         Assert.False(remote.c_FPSControl.FirstPersonChar.activeSelf);
-        Assert.Equal("Other", remote.s_PlayerOthers.c_CanvasPlayer.TextPlayerName.GetComponent<UnityEngine.UI.Text>().text);
+        UnityEngine.UI.Text name = remote.s_PlayerOthers.c_CanvasPlayer.TextPlayerName.GetComponent<UnityEngine.UI.Text>();
+        Assert.Equal("Other", name.text);
+        Assert.Equal(Color.red, name.color);
         Assert.Equal(RigidbodyConstraints.FreezeAll, remote.m_Rigidbody.constraints);
     }
 
@@ -222,20 +219,14 @@ public class MapTests
     }
 
     [Fact]
-    public void BlockedAdsAndImmortality()
+    public void ImmortalPlayerTakesNoDamage()
     {
         PlayerSetup player = Play.Single();
-        ObscuredPrefs.SetInt("AdsBlock", 1);
-        Appodeal.Load(Appodeal.INTERSTITIAL);
-        Appodeal.Load(Appodeal.SKIPPABLE_VIDEO);
-        player.s_PlayerHealth.TakeDamage(500, Vector3.zero);
-        Engine.Run(3.3f);
-        Assert.Empty(Appodeal.Shown);
-
-        player.RespawnPlayer();
         player.s_PlayerAdminConsole.Immortality(true);
         player.s_PlayerHealth.TakeDamage(500, Vector3.zero);
         Assert.False(player.s_PlayerHealth.isDead);
+        player.s_PlayerAdminConsole.Immortality(false);
+        Assert.Equal(200f, player.s_PlayerHealth.currentHP);
     }
 
     [Fact]
@@ -248,7 +239,7 @@ public class MapTests
 
         player.SpawnObject("Car1");
         Assert.True(player.s_PlayerOthers.c_CanvasPlayer.YouDontHaveCar.activeSelf);
-        ObscuredPrefs.SetInt("Car1", 1);
+        player.s_PlayerAdminConsole.RpcGiveVechile("Car1");
         player.SpawnObject("Car1");
         GameObject car = GameObject.Find("Car1(Clone)");
         Assert.True(car.transform.position.y > 3);

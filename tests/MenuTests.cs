@@ -254,14 +254,13 @@ public class MenuTests
         Engine.Run(2.1f);
         Assert.False(shops.YouDontHaveThisPlayer.activeSelf);
 
-        ObscuredPrefs.SetInt("Player2", 1);
-        shops.AcceptPlayer();
-        Assert.Equal(1, ObscuredPrefs.GetInt("CurrentPlayer"));
-        Assert.True(shops.AcceptPlayerIM.enabled);
-
-        shops.ShopChangePlayer(1);
         shops.AcceptPlayerSkin();
-        Assert.Equal(2, ObscuredPrefs.GetInt("CurrentPlayer"));
+        Assert.Equal(1, ObscuredPrefs.GetInt("CurrentPlayer"));
+        shops.ShopChangePlayer(-1);
+        Assert.False(shops.AcceptPlayerIM.enabled);
+        shops.AcceptPlayer();
+        Assert.Equal(0, ObscuredPrefs.GetInt("CurrentPlayer"));
+        Assert.True(shops.AcceptPlayerIM.enabled);
     }
 
     [Fact]
@@ -269,13 +268,15 @@ public class MenuTests
     {
         Shops shops = StartShop();
         shops.ShopChangeWeaponSkin(1);
-
-        ObscuredPrefs.SetInt("Coins", 4000);
         shops.BuyWeapons();
         Assert.False(ObscuredPrefs.HasKey("P250_Skin2"));
-        Assert.Equal(4000, ObscuredPrefs.GetInt("Coins"));
 
-        ObscuredPrefs.SetInt("Coins", 6000);
+        // Local coins come as a gift in a room; the shop keeps them.
+        Play.InRoom(1, reset: false).s_PlayerAdminConsole.RpcGiveMoney(6000);
+        Engine.Load("Menu");
+        Play.Frames();
+        shops = Play.Find<Shops>();
+        shops.ShopChangeWeaponSkin(1);
         shops.BuyWeapons();
         Assert.Equal(1, ObscuredPrefs.GetInt("P250_Skin2"));
         Assert.Equal(1000, ObscuredPrefs.GetInt("Coins"));
@@ -302,9 +303,8 @@ public class MenuTests
     [Fact]
     public void OwnedItemFiltersHideWhatIsNotOwned()
     {
-        Play.Start("Menu");
-        ObscuredPrefs.SetInt("Car2", 1);
-        ObscuredPrefs.SetInt("Helicopter1", 0);
+        Play.Single().s_PlayerAdminConsole.RpcGiveVechile("Car2");
+        Engine.Load("Menu");
         Play.Frames();
         CheckForHave have = Play.Find<CheckForHave>();
 
@@ -371,9 +371,9 @@ public class MenuTests
         pack.OpenPack();
         Assert.Equal("ERROR : У вас его нет", others.AllMessageInChat[1].GetComponent<Text>().text);
 
-        ObscuredPrefs.SetInt("PackCars", 0);
-        pack.OpenPack();
-        Assert.True(pack.OpenSrocl.activeSelf);
-        Assert.False(pack.CloseScrols[0].activeSelf);
+        OpenPackItems free = GameObject.Find("FreePack").GetComponent<OpenPackItems>();
+        free.OpenPack();
+        Assert.True(free.OpenSrocl.activeSelf);
+        Assert.False(free.CloseScrols[0].activeSelf);
     }
 }

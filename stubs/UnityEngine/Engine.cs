@@ -37,11 +37,10 @@ namespace UnityEngine
         // ---------------- driving API ----------------
 
         /// <summary>Registers a prefab asset: built on first use, outside the scene, served by Resources.Load.</summary>
-        public static GameObject Prefab(string name, Func<GameObject> build)
+        public static void Prefab(string name, Func<GameObject> build)
         {
             prefabBuilders[name] = build;
             prefabs.Remove(name);
-            return null;
         }
 
         internal static GameObject LoadPrefab(string name)
