@@ -9,7 +9,6 @@ public class PlayerGravyGun : MonoBehaviour
     public bool m_delObject;
     public float TakeDistance = 15f;
     public float HoldDistance = 4f;
-    public float ThrowSpeed = 10f;
 
     private PlayerSetup s_PlayerSetup;
     private ItemFunctions m_TakeObject;
@@ -75,8 +74,8 @@ public class PlayerGravyGun : MonoBehaviour
         }
     }
 
-    // Lets go of the carried item; thrown, it keeps flying along the camera's view.
-    public void DropObject(bool thrown)
+    // Lets go of the carried item; it keeps its speed only when asked to.
+    public void DropObject(bool keepVelocity)
     {
         if (m_TakeObject == null)
         {
@@ -85,9 +84,9 @@ public class PlayerGravyGun : MonoBehaviour
         }
         m_TakeObject.m_Take = false;
         Rigidbody body = m_TakeObject.GetComponent<Rigidbody>();
-        if (body != null)
+        if (body != null && !keepVelocity)
         {
-            body.velocity = thrown ? s_PlayerSetup.m_Camera.transform.forward * ThrowSpeed : Vector3.zero;
+            body.velocity = Vector3.zero;
         }
         m_TakeObject = null;
     }
