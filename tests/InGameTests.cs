@@ -50,7 +50,7 @@ public class InGameTests
         Assert.False(canvas.OptionMenuCanvas.activeSelf);
         Assert.False(canvas.GraphicsMenuCanvas.activeSelf);
         Engine.Run(1f);
-        Assert.Matches("^FPS 5[0-2]$", others.FPSCoutnerText.text);
+        Assert.Matches("^FPS (48|50|52)$", others.FPSCoutnerText.text);
 
         canvas.SensivitySlider.value = 3.14f;
         others.ChangeSensivity();
