@@ -47,9 +47,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static void SetString(string key, string value) => values[key] = value;
         public static bool GetBool(string key, bool defaultValue = false) => values.TryGetValue(key, out object v) && v is bool b ? b : defaultValue;
         public static void SetBool(string key, bool value) => values[key] = value;
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 }
 

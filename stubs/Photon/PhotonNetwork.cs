@@ -47,7 +47,6 @@ public class TypedLobby
 public class RoomOptions
 {
     public byte maxPlayers;
-    public bool isVisible = true, isOpen = true;
     public Hashtable customRoomProperties;
     public string[] customRoomPropertiesForLobby = new string[0];
 }
@@ -56,7 +55,6 @@ public class PhotonPlayer
 {
     public int ID { get; internal set; }
     public string name { get; set; }
-    public bool isLocal => this == PhotonNetwork.player;
     public bool isMasterClient => PhotonNetwork.room != null && PhotonNetwork.room.master == this;
     public PhotonPlayer(string name) { this.name = name; }
     public static PhotonPlayer Find(int id) => PhotonNetwork.room?.players.FirstOrDefault(p => p.ID == id);
@@ -85,19 +83,13 @@ public class Room : RoomInfo
     }
 }
 
-public struct PhotonMessageInfo
-{
-    public PhotonPlayer sender;
-    public double timestamp;
-    public PhotonView photonView;
-}
+public struct PhotonMessageInfo { }
 
 /// <summary>A real queue: what one copy writes, another reads in the same order.</summary>
 public class PhotonStream
 {
     readonly Queue<object> data = new Queue<object>();
     public bool isWriting { get; set; }
-    public bool isReading => !isWriting;
     public int Count => data.Count;
     public PhotonStream(bool write) { isWriting = write; }
     public void SendNext(object obj) => data.Enqueue(obj);
@@ -125,7 +117,6 @@ public class PhotonView : UnityEngine.MonoBehaviour
     internal object[] data;
 
     public PhotonPlayer owner => owner_;
-    public int ownerId => owner_?.ID ?? 0;
     public object[] instantiationData => data;
     /// <summary>Owned by this client, or without owner while this client is the master (or alone).</summary>
     public bool isMine => owner_ == null ? PhotonNetwork.room == null || PhotonNetwork.isMasterClient : owner_ == PhotonNetwork.player;

@@ -37,7 +37,6 @@ namespace UnityStandardAssets.Characters.FirstPerson
     {
         public Camera cam;
         public MouseLook mouseLook = new MouseLook();
-        public float JumpForce = 5f;
         public bool m_Jump;
         /// <summary>True after a jump started (stand-in record: there is no gravity to land with).</summary>
         public bool Jumping;

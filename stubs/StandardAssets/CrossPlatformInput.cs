@@ -28,7 +28,6 @@ namespace UnityStandardAssets.CrossPlatformInput
         }
 
         public static void RegisterVirtualAxis(VirtualAxis axis) => axes[axis.name] = axis;
-        public static bool AxisExists(string name) => axes.ContainsKey(name);
         public static float GetAxis(string name) => axes.TryGetValue(name, out VirtualAxis a) ? a.GetValue : 0f;
         public static bool GetButton(string name) => Get(name).held;
         public static bool GetButtonDown(string name) => Get(name).down == Time.frameCount;

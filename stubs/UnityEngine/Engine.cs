@@ -249,12 +249,6 @@ namespace UnityEngine
             c.m_Destroyed = true;
         }
 
-        internal static void SendMessage(GameObject go, string method, object value)
-        {
-            foreach (MonoBehaviour mb in go.m_Components.OfType<MonoBehaviour>().ToList())
-                Call(mb, method, value == null ? Array.Empty<object>() : new[] { value });
-        }
-
         internal static void RequestLoad(string scene) => pendingScene = scene;
 
         // ---------------- messages ----------------
@@ -270,9 +264,7 @@ namespace UnityEngine
             return m;
         }
 
-        internal static object Call(MonoBehaviour target, string name, params object[] args) => Call(target, name, args, false);
-
-        internal static object Call(MonoBehaviour target, string name, object[] args, bool rethrow)
+        internal static object Call(MonoBehaviour target, string name, params object[] args)
         {
             MethodInfo m = Find(target.GetType(), name, args.Length);
             if (m == null) return null;
@@ -359,16 +351,12 @@ namespace UnityEngine
         internal static void Invoke(MonoBehaviour owner, string name, float t) => invokes.Add((owner, name, Time.time + t));
         internal static void CancelInvoke(MonoBehaviour owner, string name) =>
             invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (name == null || i.name == name));
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            invokes.Any(i => ReferenceEquals(i.owner, owner) && i.name == name);
 
         // ---------------- Instantiate ----------------
 
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent, Action<GameObject> beforeAwake)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (!(original is GameObject) && !(original is Component))
-                return (Object)((ICloneable)original).Clone();
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             deferDepth++;

@@ -38,7 +38,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj, 0);
         public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target is Component c ? c.gameObject : target as GameObject;
@@ -124,7 +123,6 @@ namespace UnityEngine
             Engine.SceneObjects().FirstOrDefault(g => g.m_Name == name && g.activeInHierarchy);
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
     }
 
     public class Component : Object
@@ -140,7 +138,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
         public bool CompareTag(string t) => m_GameObject.tag == t;
-        public void SendMessage(string method, object value = null) => Engine.SendMessage(m_GameObject, method, value);
     }
 
     public class Behaviour : Component
@@ -166,7 +163,6 @@ namespace UnityEngine
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
@@ -185,7 +181,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            IEnumerator routine = Engine.Call(this, methodName, value == null ? Array.Empty<object>() : new[] { value }, true) as IEnumerator;
+            IEnumerator routine = Engine.Call(this, methodName, value == null ? Array.Empty<object>() : new[] { value }) as IEnumerator;
             if (routine == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
@@ -196,11 +192,9 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.m_Name == methodName);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.m_Stack.Contains(routine));
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -215,7 +209,6 @@ namespace UnityEngine
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public Transform root => m_Parent is null ? this : m_Parent.root;
         public int childCount => m_Children.Count;
-        public Transform GetChild(int index) => m_Children[index];
         public IEnumerator GetEnumerator() => m_Children.ToList().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
@@ -268,12 +261,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo) =>
             position += relativeTo == Space.Self ? rotation * translation : translation;
-        public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition) { if (worldPosition != position) forward = worldPosition - position; }
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
-        public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public Transform Find(string name)
         {

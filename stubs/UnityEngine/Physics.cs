@@ -9,16 +9,14 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
+        public Vector3 velocity;
         public bool isKinematic, useGravity = true;
         public float drag, angularDrag, mass = 1f;
         public RigidbodyConstraints constraints;
         public Vector3 position { get => transform.position; set => transform.position = value; }
-        public void AddForce(Vector3 force) => velocity += force / mass;
         /// <summary>Changes the velocity away from the explosion, falling off with distance.</summary>
         public void AddExplosionForce(float force, Vector3 explosionPosition, float radius, float upwardsModifier = 0)
         {
@@ -68,13 +66,10 @@ namespace UnityEngine
         internal override Vector3 Size => new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2);
     }
 
-    public class MeshCollider : BoxCollider { }
-
     public struct Ray
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) => origin + direction * d;
     }
 
     public struct RaycastHit
@@ -92,7 +87,6 @@ namespace UnityEngine
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
         public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity;
     }
 
     public static class Physics
@@ -211,7 +205,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector2 Size => size;
     }
 

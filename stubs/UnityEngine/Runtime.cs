@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float time, realtimeSinceStartup, timeScale = 1f;
         public static int frameCount;
         public static float smoothDeltaTime => deltaTime;
-        public static float unscaledDeltaTime => fixedDeltaTime;
         public static int renderedFrameCount => frameCount;
     }
 
@@ -53,7 +52,6 @@ namespace UnityEngine
             CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ru" ? SystemLanguage.Russian
             : CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "en" ? SystemLanguage.English : SystemLanguage.Unknown;
         public static string loadedLevelName { get; internal set; } = "";
-        public static string persistentDataPath => Directory.GetCurrentDirectory();
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Console.WriteLine("OpenURL " + url); }
         public static void Quit() { Engine.QuitRequested = true; Console.WriteLine("Application.Quit"); }
@@ -96,9 +94,7 @@ namespace UnityEngine
         public static void SetFloat(string key, float v) => values[key] = v;
         public static string GetString(string key, string d = "") => values.TryGetValue(key, out object v) && v is string s ? s : d;
         public static void SetString(string key, string v) => values[key] = v;
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     public static class Screen
@@ -127,18 +123,16 @@ namespace UnityEngine
     }
 
     /// <summary>No Java VM here: every use throws, as calling a missing Android class would.</summary>
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         public AndroidJavaClass(string className) => throw new Exception("AndroidJavaClass " + className + ": no Java VM on this platform");
         public void CallStatic(string method, params object[] args) { }
-        public void Dispose() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 }
 
 namespace UnityEngine.SceneManagement

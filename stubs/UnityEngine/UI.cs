@@ -27,7 +27,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
@@ -36,17 +35,7 @@ namespace UnityEngine.UI
         public float fillAmount = 1f;
     }
 
-    public class RawImage : Graphic
-    {
-        public Texture texture;
-    }
-
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-    }
-
-    public class Button : Selectable { }
+    public class Selectable : Behaviour { }
 
     public class InputField : Selectable
     {
