@@ -16,6 +16,15 @@ public class LobbyTests
         return multiplayer;
     }
 
+    static Lobby OlderLobbyConnected()
+    {
+        Play.Start("Lobby");
+        Play.Frames();
+        Play.Find<Lobby>().ButtonMultiplayer();
+        Play.Frames(2);
+        return Play.Find<Lobby>();
+    }
+
     static ServerInfo Listed(string room) =>
         Object.FindObjectsOfType<ServerInfo>().Single(s => s.name == room);
 
@@ -195,11 +204,7 @@ public class LobbyTests
     [Fact]
     public void OlderLobbyJoinsLockedRoomsGoesBackAndPlaysSingle()
     {
-        Play.Start("Lobby");
-        Play.Frames();
-        Lobby lobby = Play.Find<Lobby>();
-        lobby.ButtonMultiplayer();
-        Play.Frames(2);
+        Lobby lobby = OlderLobbyConnected();
         lobby.UpdateServerList();
         Listed("Friends").CheckJoinRoom();
         Assert.True(lobby._menupanel.PasswordMenu.activeSelf);
@@ -209,11 +214,7 @@ public class LobbyTests
         Assert.Equal("Friends", PhotonNetwork.room.name);
         Assert.Equal("f_desert", Application.loadedLevelName);
 
-        Play.Start("Lobby");
-        Play.Frames();
-        lobby = Play.Find<Lobby>();
-        lobby.ButtonMultiplayer();
-        Play.Frames(2);
+        lobby = OlderLobbyConnected();
         lobby.BackMultyplayer();
         Play.Frames();
         Assert.True(lobby._menupanel.MainMenu.activeSelf);
