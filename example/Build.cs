@@ -1,7 +1,7 @@
 // Helpers the scene builders use in place of the Unity editor: objects, UI elements, blank art, and
 // a filler that gives every reference field a builder left empty a blank placeholder named after
 // the field (missing art is a blank placeholder), as Unity's serializer gives empty strings and
-// arrays.
+// arrays. Collider and Rigidbody fields are left to the code, which finds its own.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,7 +95,7 @@ public static class Build
         if (ft == typeof(GameObject)) return Go(name, holder);
         if (typeof(Component).IsAssignableFrom(ft))
         {
-            if (!IsEngine(ft) || ft.IsAbstract) return null;
+            if (!IsEngine(ft) || ft.IsAbstract || typeof(Collider).IsAssignableFrom(ft) || ft == typeof(Rigidbody)) return null;
             GameObject go = Go(name, holder);
             if (typeof(Graphic).IsAssignableFrom(ft) || typeof(Selectable).IsAssignableFrom(ft)) go.AddComponent<RectTransform>();
             return go.AddComponent(ft);

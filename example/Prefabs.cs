@@ -152,7 +152,7 @@ public static class Prefabs
                 break;
         }
         transport.maxPlayersInCar = tag == "Bike" ? 2 : 4;
-        transport.MaxHP = 1000;
+        transport.MaxHP = transport.currentHP = 1000;
         transport.explosionRadius = 10;
         transport.maxDamage = 500;
         transport.ExploerMask = ~0;
@@ -323,6 +323,8 @@ public static class Prefabs
         others.disableCanvasObj = new[] { others.c_CanvasPlayer.PlayerWeaponPanelsCanvas };
         others.m_Cameras = new[] { cam };
         others.FPSCoutnerText = Text("FPS", hud);
+        others.c_CanvasPlayer.SensivitySlider.minValue = 0.1f;
+        others.c_CanvasPlayer.SensivitySlider.maxValue = 5f;
 
         console.CanvasAdminConsole = Go("CanvasAdminConsole", canvas, false);
         console.MoneyForPlayerText = Text("MoneyForPlayer", console.CanvasAdminConsole);

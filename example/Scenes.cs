@@ -94,6 +94,7 @@ public static class Scenes
 
         LocalManager local = Add<LocalManager>("LocalManager");
         local.LanguageSprite = new[] { Art<Sprite>("FlagRu"), Art<Sprite>("FlagEn") };
+        local.path = Engine.ResourcesFolder + "/";
         local.translate_text = new[]
         {
             Text("PlayText", canvas), Text("ShopText", canvas), Text("SettingsText", canvas), Text("ExitText", canvas),
@@ -109,6 +110,8 @@ public static class Scenes
         setting.SensivitySlider.maxValue = 5f;
         setting.StandartColor = new Color(0.5f, 0.5f, 0.5f);
         setting.CurrentOptionText = Text("SoundTab", canvas, "Sound");
+        Text("GraphicsTab", canvas, "Graphics").color = setting.StandartColor;
+        Text("ControlTab", canvas, "Control").color = setting.StandartColor;
 
         PhotonMultiplayer multiplayer = Add<PhotonMultiplayer>("PhotonMultiplayer");
         multiplayer.versionPhoton = "1.0";
@@ -120,6 +123,7 @@ public static class Scenes
         multiplayer.PlayerCountSlider = Ui<Slider>("PlayerCountSlider", canvas);
         multiplayer.PlayerCountSlider.maxValue = 10.4f;
         multiplayer.PlayerCountSlider.value = 4;
+        multiplayer.PlayerCountSlider.onValueChanged.AddListener(multiplayer.ChangeMaxPlayerInRoomSlider);
         foreach (string d in new[] { "BunyHopDropDown", "DeathMachDropDown", "RolePlayDropDown" })
             typeof(PhotonMultiplayer).GetField(d).SetValue(multiplayer, Ui<Dropdown>(d, canvas, false));
 
@@ -141,6 +145,7 @@ public static class Scenes
         menu.Multiplayer = multiplayer;
         menu.FreeCar = Add<FreeCar>("FreeCar", canvas);
         menu.TimeSprites = new[] { Art<Sprite>("Morning"), Art<Sprite>("Day"), Art<Sprite>("Evening"), Art<Sprite>("Night") };
+        Ui<Image>("TimeDayImage", canvas).sprite = menu.TimeSprites[0];
 
         PlayFabShop playFabShop = Add<PlayFabShop>("PlayFabShop", canvas);
         playFabShop.m_MyCoinsSC = new[] { Text("CoinsSC", canvas), Text("CoinsSCShop", canvas) };
@@ -188,7 +193,7 @@ public static class Scenes
         for (int i = 0; i < 6; i++) caseOpen.Boxes[i] = Engine.Asset("Box" + i, b => b.AddComponent<Animator>());
         cases.MenuCase = Go("MenuCase", canvas, false);
         cases.dropPan = Go("DropPan", canvas, false);
-        cases.sp = Ui<ScrollScript>("Roulette", canvas).gameObject;
+        cases.sp = Ui<ScrollScript>("Roulette", cases.MenuCase).gameObject;
         cases.sp.AddComponent<HorizontalLayoutGroup>();
         cases.sp.GetComponent<RectTransform>().anchoredPosition = new Vector2(-250, -90);
         cases.sp.GetComponent<ScrollScript>().cs = cases;
@@ -242,6 +247,7 @@ public static class Scenes
         Lobby lobby = Add<Lobby>("Lobby");
         LocalManager local = lobby.gameObject.AddComponent<LocalManager>();
         local.LanguageSprite = new[] { Art<Sprite>("FlagRu"), Art<Sprite>("FlagEn") };
+        local.path = Engine.ResourcesFolder + "/";
         local.translate_text = new[] { Text("PlayText", canvas), Text("LobbyText", canvas) };
         lobby.versionPhoton = "1.0";
         lobby.flags = local.LanguageSprite;
@@ -265,6 +271,7 @@ public static class Scenes
             PasswrodFieldJoin = Ui<InputField>("PasswordJoin", canvas)
         };
         lobby._menupanel.PlayerCountSlider.maxValue = 10.4f;
+        lobby._menupanel.PlayerCountSlider.onValueChanged.AddListener(lobby.ChangeMaxPlayerInRoomSlider);
         FillAll();
     }
 
@@ -344,6 +351,7 @@ public static class Scenes
         Block("UnJumpBlock", "UnJumpBlock", new Vector3(30, 3, 10), new Vector3(2, 2, 2), true);
         LocalManager local = Add<LocalManager>("LocalManager");
         local.LanguageSprite = new[] { Art<Sprite>("FlagRu"), Art<Sprite>("FlagEn") };
+        local.path = Engine.ResourcesFolder + "/";
         GameObject packs = Go("Packs");
         OpenPackItems pack = Add<OpenPackItems>("CarsPack", packs);
         pack.namePack = "PackCars";

@@ -115,12 +115,9 @@ public class AccountTests
         Assert.True(cases.MenuCase.activeSelf);
         Assert.Equal(caseOpen.CENTRBOX.transform, caseOpen.spawnCase.transform.parent);
 
-        Engine.Run(10f);
-        Assert.Equal(0f, cases.scrollSpeed);
-        Assert.False(cases.MenuCase.activeSelf);
+        WeaponCaseItem won = RollToTheStop(cases);
         Assert.True(cases.dropPan.activeSelf);
         Assert.Contains("Open", caseOpen.objectGet.GetComponent<Animator>().Triggers);
-        WeaponCaseItem won = Physics2D.Raycast(cases.transform.position, Vector2.up).transform.GetComponent<WeaponCaseItem>();
         PlayFabClientAPI.GetUserInventory(new PlayFab.ClientModels.GetUserInventoryRequest(), r =>
         {
             if (won.money && won.wsMoney.virtualCurrency == Money.VirtualCurrency.SC) Assert.Equal(39000, r.VirtualCurrency["SC"]);
@@ -135,6 +132,24 @@ public class AccountTests
         Assert.Equal(0, caseOpen.CENTRBOX.transform.childCount);
         Assert.Equal(0, cases.sp.transform.childCount);
         Assert.False(cases.openCase);
+
+        Engine.Run(40f);
+        caseOpen.StartSimulate(1);
+        RollToTheStop(cases);
+    }
+
+    /// <summary>Steps until the strip stops and the case closes; returns the cell that was under the marker.</summary>
+    static WeaponCaseItem RollToTheStop(CaseScript cases)
+    {
+        WeaponCaseItem under = null;
+        for (int i = 0; i < 3000 && cases.MenuCase.activeSelf; i++)
+        {
+            under = Physics2D.Raycast(cases.transform.position, Vector2.up).collider?.GetComponent<WeaponCaseItem>();
+            Engine.Step();
+        }
+        Assert.Equal(0f, cases.scrollSpeed);
+        Assert.False(cases.MenuCase.activeSelf);
+        return under;
     }
 
     [Fact]

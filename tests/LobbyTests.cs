@@ -98,9 +98,13 @@ public class LobbyTests
     public void CreatedRoomLoadsItsMapWithThePlayerInIt()
     {
         PhotonMultiplayer multiplayer = Connected();
+        multiplayer.GameModDropDown.value = 1;
+        multiplayer.ChangeGameMode();
+        multiplayer.PlayerCountSlider.value = 18;
+        multiplayer.GameModDropDown.value = 0;
         multiplayer.FreeDropDown.value = 2;
-        multiplayer.ChangeGameMap();
-        multiplayer.ChangeMaxPlayerInRoomSlider(6);
+        multiplayer.ChangeGameMode();
+        Assert.Equal("10", multiplayer.PlayerCountTextSlider.text);
         multiplayer.ChangeMaxPropsInRoomSlider(100);
         multiplayer.TimeDropdown.value = 1;
         multiplayer.ChangeTimeDay();
@@ -110,7 +114,7 @@ public class LobbyTests
 
         Assert.Equal("f_port", Application.loadedLevelName);
         Room room = PhotonNetwork.room;
-        Assert.Equal(6, room.maxPlayers);
+        Assert.Equal(10, room.maxPlayers);
         Assert.Equal(1, room.customProperties["C1"]);
         Assert.Equal(3, room.customProperties["C0"]);
         Assert.Equal(100, room.customProperties["MaxProps"]);

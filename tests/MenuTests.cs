@@ -87,7 +87,7 @@ public class MenuTests
         setting.setQuality(2);
         Assert.Equal(2, QualitySettings.GetQualityLevel());
         Text tab = setting.CurrentOptionText;
-        Text graphics = setting.AudioVolumeText;
+        Text graphics = GameObject.Find("GraphicsTab").GetComponent<Text>();
         setting.ChangeOptionsMenu(graphics);
         Assert.Equal(setting.StandartColor, tab.color);
         Assert.Equal(Color.white, graphics.color);
@@ -130,17 +130,16 @@ public class MenuTests
     {
         StartShop();
         LocalManager local = LocalManager.Instance;
+        string shipped = File.ReadAllText(local.path + "Localization.xml");
+        local.CreateFileTranslation();
+        Assert.Equal(shipped, File.ReadAllText(local.path + "Localization.xml"));
+
         string folder = Path.Combine(Path.GetTempPath(), "loc" + System.Guid.NewGuid().ToString("N")) + "/";
         Directory.CreateDirectory(folder);
         local.path = folder;
-
         local.CreateFileTranslation();
         string written = File.ReadAllText(folder + "Localization.xml");
         Assert.Contains("<PlayText Ru=\"\" En=\"\" />", written);
-
-        File.WriteAllText(folder + "Localization.xml", "kept");
-        local.CreateFileTranslation();
-        Assert.Equal("kept", File.ReadAllText(folder + "Localization.xml"));
     }
 
     [Fact]
@@ -166,7 +165,7 @@ public class MenuTests
     {
         StartShop();
         MainMenu menu = Play.Find<MainMenu>();
-        Image image = Play.Find<Setting>().FlagsObjects[1];
+        Image image = GameObject.Find("TimeDayImage").GetComponent<Image>();
 
         menu.ChangeTimeDay(image);
         Assert.Equal(menu.TimeSprites[1], image.sprite);

@@ -133,18 +133,25 @@ public class VehicleTests
     public void DeadVehicleExplodesThenGoesAndTheBusComesBack()
     {
         PlayerSetup player = Play.Single();
-        player.transform.position = new Vector3(0, 1, 8);
+        player.transform.position = new Vector3(0, 1, 5);
         Transport car = At<Transport>("Car1");
         Rigidbody prop = GameObject.Find("Props1").GetComponent<Rigidbody>();
         car.TakeDamage(1000, Vector3.zero);
         Assert.True(car.isDead);
         Engine.Run(1.1f);
-        Assert.True(player.s_PlayerHealth.currentHP < 200);
+        Assert.Equal(200f - 149, player.s_PlayerHealth.currentHP); // 7 m of a 10 m radius: 30% of 500
         Assert.NotEqual(Vector3.zero, player.m_Rigidbody.velocity);
         Assert.NotEqual(Vector3.zero, prop.velocity);
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));
         Engine.Run(4f);
         Assert.True(car == null);
+
+        PressE(player, -12);
+        Transport heli = At<Transport>("Helicopter1");
+        Assert.True(player.b_ImDriver);
+        heli.TakeDamage(1000, Vector3.zero);
+        Engine.Run(1.1f);
+        Assert.Equal(200f - 149, player.s_PlayerHealth.currentHP);
 
         Transport bus = At<Transport>("Bus");
         bus.TakeDamage(1000, Vector3.zero);

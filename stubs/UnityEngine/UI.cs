@@ -47,9 +47,33 @@ namespace UnityEngine.UI
         public int value;
     }
 
+    /// <summary>Keeps its value within [minValue, maxValue] whenever one of the three changes, and tells
+    /// onValueChanged of each new value.</summary>
     public class Slider : Selectable
     {
-        public float value, minValue, maxValue = 1f;
+        public class SliderEvent
+        {
+            System.Action<float> listeners;
+            public void AddListener(System.Action<float> call) => listeners += call;
+            public void Invoke(float value) => listeners?.Invoke(value);
+        }
+
+        public SliderEvent onValueChanged = new SliderEvent();
+        [SerializeField] float m_Value, m_MinValue, m_MaxValue = 1f;
+
+        public float value { get => m_Value; set => Set(value, m_MinValue, m_MaxValue); }
+        public float minValue { get => m_MinValue; set => Set(m_Value, value, m_MaxValue); }
+        public float maxValue { get => m_MaxValue; set => Set(m_Value, m_MinValue, value); }
+
+        void Set(float newValue, float min, float max)
+        {
+            m_MinValue = min;
+            m_MaxValue = max;
+            newValue = Mathf.Clamp(newValue, min, max);
+            if (newValue == m_Value) return;
+            m_Value = newValue;
+            onValueChanged.Invoke(newValue);
+        }
     }
 
     public class Toggle : Selectable
