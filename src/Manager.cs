@@ -62,6 +62,16 @@ public class Manager : MonoBehaviour
         return SpawnPoints[Random.Range(0, SpawnPoints.Length)].position;
     }
 
+    // Leaving a room or being kicked disconnects: back to the menu, as single play goes back itself.
+    void OnDisconnectedFromPhoton()
+    {
+        Application.LoadLevel(1);
+        if (SavesAllFunctions.Instance != null)
+        {
+            Destroy(SavesAllFunctions.Instance.gameObject);
+        }
+    }
+
     // A chat line, spawned in both chats like the join and leave notices; admin lines are red.
     public void ChatMessage(string playerName, string text, bool admin, bool connected, bool disconnected)
     {
@@ -80,6 +90,8 @@ public class Manager : MonoBehaviour
 
         foreach (GameObject message in new[] { newMessage, newMessageLocal })
         {
+            message.transform.localPosition = new Vector3(1, 1, 1);
+            message.transform.localScale = new Vector3(1, 1, 1);
             Text line = message.GetComponent<Text>();
             line.text = playerName + ": " + text;
             if (admin)

@@ -92,7 +92,7 @@ public class PlayerAdminConsole : Photon.MonoBehaviour
     [PunRPC]
     public void RpcBuilding()
     {
-        if (!s_PlayerSetup.admin)
+        if (!Manager.Instance.PlayerSetup.admin)
         {
             Manager.Instance.PlayerSetup.s_PlayerAdminConsole.b_build = RoomPropertyFunction.GetBuilding();
         }

@@ -145,6 +145,10 @@ public class InGameTests
         Assert.Contains(PhotonNetwork.SentRpcs, r => r.method == "RpcBuilding" && r.target == PhotonTargets.All);
         console.Building(true);
         Assert.True(console.b_build);
+        GameObject admin = PhotonNetwork.InstantiateFor(other, "Player", new Vector3(5, 1, 0), Quaternion.identity, new object[] { 0, true });
+        RoomPropertyFunction.SetBuilding(false);
+        admin.GetComponent<PhotonView>().Execute("RpcBuilding", new object[0]);
+        Assert.False(console.b_build);
 
         console.MoneyPlayerList();
         PlayerListFunction me = console.m_ListPlayerGiveMoneys[0].GetComponent<PlayerListFunction>();
@@ -207,6 +211,9 @@ public class InGameTests
         player.s_PlayerOthers.PlayerDisconnect();
         Assert.False(PhotonNetwork.connected);
         Assert.Null(PhotonNetwork.room);
+        Play.Frames(2);
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Single(Object.FindObjectsOfType<SavesAllFunctions>());
     }
 
     [Fact]
