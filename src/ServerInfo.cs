@@ -26,7 +26,12 @@ public class ServerInfo : MonoBehaviour {
 		if(Password!=string.Empty)
 		{	
 			Lobby lobby=FindObjectOfType<Lobby>();
-			if(lobby!=null){lobby.serverInfo=this;lobby._menupanel.PasswordMenu.SetActive(true);return;}
+			if(lobby!=null)
+			{
+				lobby.serverInfo=this;
+				lobby._menupanel.PasswordMenu.SetActive(true);
+				return;
+			}
 			PhotonMultiplayer.Instance.serverInfo=this;
 			PhotonMultiplayer.Instance.PasswordMenu.SetActive(true);
 		}
@@ -43,8 +48,14 @@ public class ServerInfo : MonoBehaviour {
 
 			ObscuredPrefs.SetString("LoadMap",string.Empty);
 			Lobby lobby=FindObjectOfType<Lobby>();
-			if(lobby!=null){lobby.m_GameMode=(int)r.customProperties["C1"];lobby.m_GameMap=(int)r.customProperties["C0"];
-			if(Password==string.Empty||lobby._menupanel.PasswrodFieldJoin.text==Password)PhotonNetwork.JoinRoom(name);return;}
+			if(lobby!=null)
+			{
+				lobby.m_GameMode=(int)r.customProperties["C1"];
+				lobby.m_GameMap=(int)r.customProperties["C0"];
+				if(Password==string.Empty||lobby._menupanel.PasswrodFieldJoin.text==Password)
+					PhotonNetwork.JoinRoom(name);
+				return;
+			}
 			PhotonMultiplayer.Instance.m_GameMode=(int)r.customProperties["C1"];
 			PhotonMultiplayer.Instance.m_GameMap=(int)r.customProperties["C0"];
 			if(Password==string.Empty)
