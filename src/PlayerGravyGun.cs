@@ -59,6 +59,10 @@ public class PlayerGravyGun : MonoBehaviour
                 CanvasDelObj.fillAmount = 0;
                 if (PhotonNetwork.room != null && !PhotonNetwork.offlineMode)
                 {
+                    if (!item.photonView.isMine)
+                    {
+                        item.photonView.RequestOwnership();
+                    }
                     PhotonNetwork.Destroy(item.gameObject);
                     RoomPropertyFunction.RemoveItemScore();
                 }

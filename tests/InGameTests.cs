@@ -101,7 +101,7 @@ public class InGameTests
         PlayerSetup player = Play.InRoom(1);
         PhotonPlayer other = PhotonNetwork.AddPlayer("Other");
         PhotonPlayer admin = PhotonNetwork.AddPlayer("Admin");
-        PhotonNetwork.InstantiateFor(other, "Player", new Vector3(5, 1, 0), Quaternion.identity, new object[] { 0, false });
+        GameObject kicked = PhotonNetwork.InstantiateFor(other, "Player", new Vector3(5, 1, 0), Quaternion.identity, new object[] { 0, false });
         PhotonNetwork.InstantiateFor(admin, "Player", new Vector3(-5, 1, 0), Quaternion.identity, new object[] { 0, true });
         Play.Frames();
 
@@ -115,6 +115,9 @@ public class InGameTests
         Assert.Equal(other, PhotonNetwork.SentRpcs.Single(r => r.method == "KickPlayer").player);
         Play.Frames();
         Assert.True(list[1] == null);
+        PhotonNetwork.RemovePlayer(other);
+        Play.Frames();
+        Assert.True(kicked == null);
     }
 
     [Fact]

@@ -309,6 +309,14 @@ public class MapTests
         Engine.Run(1f);
         Assert.True(prop == null);
         Assert.Equal(0f, player.s_PlayerGravyGun.CanvasDelObj.fillAmount);
+
+        player = Play.InRoom(1, others: 1);
+        prop = GameObject.Find("Props1").GetComponent<ItemFunctions>();
+        Play.Aim(player, new Vector3(0, 1, 0), 0);
+        prop.transform.position = new Vector3(0, 1.8f, 5);
+        Play.Button("Delete");
+        Engine.Run(1f);
+        Assert.True(prop == null);
     }
 
     [Fact]
@@ -357,12 +365,9 @@ public class MapTests
         player.ChangeWeapon(1);
         player.anim.SetFloat("Speed_f", 1f);
         player.anim.SetBool("Shoot_b", true);
-        Play.Frames();
+        Engine.Run(0.1f);
 
-        var stream = new PhotonStream(true);
-        player.OnPhotonSerializeView(stream, default);
-        stream.isWriting = false;
-        remote.OnPhotonSerializeView(stream, default);
+        PhotonNetwork.DeliverState(player.photonView, remote.photonView);
 
         Assert.Equal(1f, remote.anim.GetFloat("Speed_f"));
         Assert.True(remote.anim.GetBool("Shoot_b"));

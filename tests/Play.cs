@@ -31,8 +31,9 @@ public static class Play
         Engine.Load(scene);
     }
 
-    /// <summary>Joins a room of that game mode on the loopback server, then loads the map in it.</summary>
-    public static PlayerSetup InRoom(int mode, string map = "f_desert", bool reset = true)
+    /// <summary>Joins a room of that game mode on the loopback server, then loads the map in it. With
+    /// others in it already, the first of them is the master client.</summary>
+    public static PlayerSetup InRoom(int mode, string map = "f_desert", bool reset = true, int others = 0)
     {
         if (reset) Reset();
         PhotonNetwork.playerName = "Me";
@@ -42,7 +43,8 @@ public static class Play
         options.customRoomProperties.Add("C1", mode);
         options.customRoomProperties.Add("C0", 1);
         options.customRoomProperties.Add("CurrentProps", 0);
-        PhotonNetwork.CreateRoom("Room", options, TypedLobby.Default);
+        PhotonNetwork.AddServerRoom("Room", options, others);
+        PhotonNetwork.JoinRoom("Room");
         Engine.Step();
         Engine.Load(map);
         Frames();

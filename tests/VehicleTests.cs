@@ -281,16 +281,16 @@ public class VehicleTests
         car.b_PlayerInCar = true;
         car.currentHP = 640;
         car.playerInCar[0] = "Me";
-        Transfer(car.OnPhotonSerializeView, copy.OnPhotonSerializeView);
+        SitDownItem chair = At<SitDownItem>("PropsChair");
+        SitDownItem chairCopy = Scenes.Place("PropsChair", new Vector3(40, 0.5f, 30)).GetComponent<SitDownItem>();
+        chair.SitDownObject("Other");
+        Engine.Run(0.1f);
+        PhotonNetwork.DeliverState(car.photonView, copy.photonView);
+        PhotonNetwork.DeliverState(chair.photonView, chairCopy.photonView);
         Assert.True(copy.b_PlayerInCar);
         Assert.Equal(640f, copy.currentHP);
         Assert.Equal("Me", copy.playerInCar[0]);
         Assert.True(copy.Rigidibody.isKinematic);
-
-        SitDownItem chair = At<SitDownItem>("PropsChair");
-        SitDownItem chairCopy = Scenes.Place("PropsChair", new Vector3(40, 0.5f, 30)).GetComponent<SitDownItem>();
-        chair.SitDownObject("Other");
-        Transfer(chair.OnPhotonSerializeView, chairCopy.OnPhotonSerializeView);
         Assert.Equal("Other", chairCopy.m_playerSitDownNow[0]);
 
         SheldField shield = Play.Find<SheldField>();
@@ -298,13 +298,5 @@ public class VehicleTests
         stream.SendNext(true);
         shield.OnPhotonSerializeView(stream, default);
         Assert.True(shield.MeshGameObject.activeSelf);
-    }
-
-    static void Transfer(System.Action<PhotonStream, PhotonMessageInfo> write, System.Action<PhotonStream, PhotonMessageInfo> read)
-    {
-        var stream = new PhotonStream(true);
-        write(stream, default);
-        stream.isWriting = false;
-        read(stream, default);
     }
 }

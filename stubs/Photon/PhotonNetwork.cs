@@ -3,7 +3,9 @@
 // properties and player limit, the room list, RPCs, ownership and network instantiation all happen
 // in this process; the callbacks (OnConnectedToMaster, OnJoinedLobby, OnJoinedRoom, ...) are
 // broadcast to every active behaviour in the next frame. Rooms and players of other clients are put
-// on the server by stand-in calls (AddServerRoom, AddPlayer), as the host or a test would.
+// on the server by stand-in calls (AddServerRoom, AddPlayer), as the host or a test would. Each send
+// tick the components of the views this client owns that have OnPhotonSerializeView write their
+// state, which the server keeps; DeliverState hands a kept state to another player's copy.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,6 +94,8 @@ public class PhotonStream
     public bool isWriting { get; set; }
     public int Count => data.Count;
     public PhotonStream(bool write) { isWriting = write; }
+    internal PhotonStream(object[] state) : this(false) { foreach (object o in state) data.Enqueue(o); }
+    internal object[] ToArray() => data.ToArray();
     public void SendNext(object obj) => data.Enqueue(obj);
     public object ReceiveNext() => data.Dequeue();
 }
@@ -115,6 +119,8 @@ public class PhotonView : UnityEngine.MonoBehaviour
     public int viewID;
     internal PhotonPlayer owner_;
     internal object[] data;
+    /// <summary>The last state this view's owner sent, as the server keeps it.</summary>
+    internal object[] sentState;
 
     public PhotonPlayer owner => owner_;
     public object[] instantiationData => data;
@@ -138,6 +144,17 @@ public class PhotonView : UnityEngine.MonoBehaviour
         if (!PhotonNetwork.CanSend(methodName)) return;
         if (targetPlayer != null && targetPlayer == PhotonNetwork.player) Execute(methodName, parameters);
         else PhotonNetwork.SentRpcs.Add(new PhotonNetwork.SentRpc { view = this, method = methodName, player = targetPlayer, args = parameters });
+    }
+
+    /// <summary>Writes or reads one stream through each component of this view's object that serializes.</summary>
+    internal void Serialize(PhotonStream stream)
+    {
+        foreach (UnityEngine.MonoBehaviour mb in gameObject.GetComponents<UnityEngine.MonoBehaviour>())
+        {
+            MethodInfo m = mb.GetType().GetMethod("OnPhotonSerializeView", new[] { typeof(PhotonStream), typeof(PhotonMessageInfo) });
+            try { m?.Invoke(mb, new object[] { stream, new PhotonMessageInfo() }); }
+            catch (TargetInvocationException e) { Engine.Exceptions.Add(e.InnerException); Debug.LogException(e.InnerException); }
+        }
     }
 
     /// <summary>Runs the [PunRPC] method of that name on this view's object, as a received RPC.</summary>
@@ -182,8 +199,23 @@ public static class PhotonNetwork
     public static PhotonPlayer[] playerList => room != null ? room.players.ToArray() : new[] { player };
     public static int countOfPlayers => (connected ? 1 : 0) + rooms.Where(r => r != room).Sum(r => r.playerCount) + (room != null ? room.playerCount - 1 : 0);
 
+    public static int sendRateOnSerialize = 10;
+
     static readonly List<Room> rooms = new List<Room>();
     static int nextViewId = 1000;
+    static float lastSerialize;
+
+    static PhotonNetwork() => Engine.Updated += () =>
+    {
+        if (room == null || offlineMode || (Time.time >= lastSerialize && Time.time < lastSerialize + 1f / sendRateOnSerialize - 1e-4f)) return;
+        lastSerialize = Time.time;
+        foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.isMine))
+        {
+            var stream = new PhotonStream(true);
+            view.Serialize(stream);
+            view.sentState = stream.ToArray();
+        }
+    };
 
     internal static void Later(Action change, string callback, params object[] args) =>
         Engine.NextFrame(() => { change(); Engine.Broadcast(callback, args); });
@@ -306,7 +338,14 @@ public static class PhotonNetwork
 
     public static void Destroy(GameObject target)
     {
-        if (target != null) UnityEngine.Object.Destroy(target);
+        if (target == null) return;
+        PhotonView view = target.GetComponent<PhotonView>();
+        if (room != null && view != null && !view.isMine && !isMasterClient)
+        {
+            Debug.LogError("Failed to network-remove " + target.name + ": this client is neither its owner nor the master client.");
+            return;
+        }
+        UnityEngine.Object.Destroy(target);
     }
 
     // ---------------- stand-in calls for the host and tests ----------------
@@ -336,17 +375,26 @@ public static class PhotonNetwork
         return p;
     }
 
-    /// <summary>Another client leaves the current room: OnPhotonPlayerDisconnected is broadcast.</summary>
+    /// <summary>Another client leaves the current room: their network objects go and OnPhotonPlayerDisconnected is broadcast.</summary>
     public static void RemovePlayer(PhotonPlayer p)
     {
         room.players.Remove(p);
         room.playerCount = room.players.Count;
+        foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.owner_ == p))
+            UnityEngine.Object.Destroy(view.gameObject);
         Engine.Broadcast("OnPhotonPlayerDisconnected", p);
     }
 
     /// <summary>Makes a copy of a view owned by another client (its object spawned on this client).</summary>
     public static GameObject InstantiateFor(PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation, object[] data) =>
         Spawn(prefabName, position, rotation, data, owner);
+
+    /// <summary>Hands the last state the server keeps for one view to a copy on this client, as another
+    /// player's state arriving for their object: the copy's components read it.</summary>
+    public static void DeliverState(PhotonView from, PhotonView copy)
+    {
+        if (from.sentState != null) copy.Serialize(new PhotonStream(from.sentState));
+    }
 
     /// <summary>Empties the server and forgets the connection (for tests).</summary>
     public static void ResetServer()

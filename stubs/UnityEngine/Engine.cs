@@ -19,6 +19,8 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the game's messages, logged and survived as Unity does.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static bool QuitRequested;
+        /// <summary>Runs each frame after the Update pass (the network stand-in's send tick).</summary>
+        public static event Action Updated;
 
         static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -118,6 +120,7 @@ namespace UnityEngine
             Physics.Step();
             Pass("FixedUpdate");
             Pass("Update");
+            if (Updated != null) Guard(Updated);
             foreach (Coroutine c in coroutines.ToList()) Resume(c);
             foreach (var inv in invokes.Where(i => i.at <= Time.time).ToList())
             {
