@@ -199,7 +199,7 @@ public static class PhotonNetwork
     public static PhotonPlayer[] playerList => room != null ? room.players.ToArray() : new[] { player };
     public static int countOfPlayers => (connected ? 1 : 0) + rooms.Where(r => r != room).Sum(r => r.playerCount) + (room != null ? room.playerCount - 1 : 0);
 
-    public static int sendRateOnSerialize = 10;
+    const float sendInterval = 0.1f; // PUN's default of 10 serialization ticks a second
 
     static readonly List<Room> rooms = new List<Room>();
     static int nextViewId = 1000;
@@ -207,7 +207,7 @@ public static class PhotonNetwork
 
     static PhotonNetwork() => Engine.Updated += () =>
     {
-        if (room == null || offlineMode || (Time.time >= lastSerialize && Time.time < lastSerialize + 1f / sendRateOnSerialize - 1e-4f)) return;
+        if (room == null || offlineMode || (Time.time >= lastSerialize && Time.time < lastSerialize + sendInterval - 1e-4f)) return;
         lastSerialize = Time.time;
         foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.isMine))
         {
