@@ -1,3 +1,4 @@
+using System.Linq;
 using BelvaLia.Controllers;
 using UnityEngine;
 using UnityStandardAssets.Vehicles.Aeroplane;
@@ -267,6 +268,20 @@ public class VehicleTests
         Assert.Equal(50f, GameObject.Find("SkyboxCamera").GetComponent<Camera>().fieldOfView);
 
         SheldField shield = Play.Find<SheldField>();
+        Engine.Run(18.1f);
+        Assert.True(shield.isActive);
+        Assert.True(shield.MeshGameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ShieldCycleGoesToTheNewMasterWhenTheMasterLeaves()
+    {
+        Play.InRoom(1, others: 2);
+        SheldField shield = Play.Find<SheldField>();
+        Assert.False(PhotonNetwork.isMasterClient);
+        foreach (PhotonPlayer other in PhotonNetwork.playerList.Where(p => p != PhotonNetwork.player))
+            PhotonNetwork.RemovePlayer(other);
+        Assert.True(PhotonNetwork.isMasterClient);
         Engine.Run(18.1f);
         Assert.True(shield.isActive);
         Assert.True(shield.MeshGameObject.activeSelf);

@@ -5,7 +5,8 @@
 // broadcast to every active behaviour in the next frame. Rooms and players of other clients are put
 // on the server by stand-in calls (AddServerRoom, AddPlayer), as the host or a test would. Each send
 // tick the components of the views this client owns that have OnPhotonSerializeView write their
-// state, which the server keeps; DeliverState hands a kept state to another player's copy.
+// state, which the server keeps; DeliverState hands a kept state to another player's copy. When the
+// master client leaves, the role passes to the lowest actor number and OnMasterClientSwitched is sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -375,11 +376,18 @@ public static class PhotonNetwork
         return p;
     }
 
-    /// <summary>Another client leaves the current room: their network objects go and OnPhotonPlayerDisconnected is broadcast.</summary>
+    /// <summary>Another client leaves the current room: their network objects go and OnPhotonPlayerDisconnected is broadcast.
+    /// When the master client leaves, the player with the lowest actor number is the new master and
+    /// OnMasterClientSwitched is broadcast.</summary>
     public static void RemovePlayer(PhotonPlayer p)
     {
         room.players.Remove(p);
         room.playerCount = room.players.Count;
+        if (room.master == p)
+        {
+            room.master = room.players.OrderBy(x => x.ID).FirstOrDefault();
+            Engine.Broadcast("OnMasterClientSwitched", room.master);
+        }
         foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.owner_ == p))
             UnityEngine.Object.Destroy(view.gameObject);
         Engine.Broadcast("OnPhotonPlayerDisconnected", p);
