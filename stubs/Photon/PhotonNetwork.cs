@@ -385,7 +385,7 @@ public static class PhotonNetwork
         room.playerCount = room.players.Count;
         if (room.master == p)
         {
-            room.master = room.players.OrderBy(x => x.ID).FirstOrDefault();
+            room.master = room.players[0];
             Engine.Broadcast("OnMasterClientSwitched", room.master);
         }
         foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.owner_ == p))
