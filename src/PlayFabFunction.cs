@@ -70,12 +70,14 @@ public class PlayFabFunction : MonoBehaviour
                     break;
                 }
             }
-            PurchaseItem(VirtualCurrency, Money, m_itemID, CheckPurch);
+            if (CheckPurch)
+                PurchaseItem(VirtualCurrency, Money, m_itemID, CheckPurch);
         },
         (PlayFabError errorCall) =>
         {
             CheckPurch = false;
-            PurchaseItem(VirtualCurrency, Money, m_itemID, CheckPurch);
+            if (CheckPurch)
+                PurchaseItem(VirtualCurrency, Money, m_itemID, CheckPurch);
         });
     }
 

@@ -89,7 +89,6 @@ public class PlayFabSingleTon : MonoBehaviour
            {
                Debug.Log("Registering Playfab User was successful!");
                PlayFabLogin(email);
-               ActionPlayerConnected();
            },
        (errorCall) =>
        {

@@ -105,8 +105,12 @@ public class PlayerAdminConsole : Photon.MonoBehaviour
     }
 
     [PunRPC]
-    public void RpcGiveMoney(int newMoney)
+    public void RpcGiveMoney(int newMoney, PhotonMessageInfo info)
     {
+        if (info.sender != photonView.owner || !s_PlayerSetup.admin)
+        {
+            return;
+        }
         if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.HasKey("Coins"))
         {
             int coins = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Coins");
@@ -124,8 +128,12 @@ public class PlayerAdminConsole : Photon.MonoBehaviour
     }
 
     [PunRPC]
-    public void RpcGiveVechile(string vechilesName)
+    public void RpcGiveVechile(string vechilesName, PhotonMessageInfo info)
     {
+        if (info.sender != photonView.owner || !s_PlayerSetup.admin)
+        {
+            return;
+        }
         if (!CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.HasKey(vechilesName))
         {
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(vechilesName, 1);

@@ -60,7 +60,9 @@ public class PlayerListFunction : MonoBehaviour
     {
         if (Manager.Instance.PlayerSetup.s_PlayerAdminConsole.MoneyForPlayerText.text != string.Empty)
         {
-            int moneyPlayer = int.Parse(Manager.Instance.PlayerSetup.s_PlayerAdminConsole.MoneyForPlayerText.text.ToString());
+            int moneyPlayer;
+            if (!int.TryParse(Manager.Instance.PlayerSetup.s_PlayerAdminConsole.MoneyForPlayerText.text.ToString(), out moneyPlayer))
+                return;
             Manager.Instance.PlayerSetup.s_PlayerAdminConsole.GiveMoney(moneyPlayer, PlayerID);
         }
     }

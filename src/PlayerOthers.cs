@@ -234,7 +234,7 @@ public class PlayerOthers : Photon.MonoBehaviour {
         {
             m_CurrentFps = (int)(m_FpsAccumulator / fpsMeasurePeriod);
             m_FpsAccumulator = 0;
-            m_FpsNextPeriod += fpsMeasurePeriod;
+            m_FpsNextPeriod = Time.realtimeSinceStartup + fpsMeasurePeriod;
 
             FPSCoutnerText.text = "FPS " + m_CurrentFps;
         }
@@ -522,8 +522,12 @@ public class PlayerOthers : Photon.MonoBehaviour {
     }
 
     [PunRPC]
-    public void KickPlayer()
+    public void KickPlayer(PhotonMessageInfo info)
     {
+        if (!info.sender.isMasterClient && !System.Array.Exists(FindObjectsOfType<PlayerSetup>(), p => p.photonView.owner == info.sender && p.admin))
+        {
+            return;
+        }
         Debug.Log("KICK");
         CanvasImage01();
         c_CanvasPlayer.YouKicked.SetActive(true);

@@ -83,6 +83,11 @@ public class AccountTests
         Assert.False(ObscuredPrefs.HasKey("Helicopter1"));
         Assert.Equal("15000", Fab.m_MyCoinsSC[0].text);
         Assert.False(Fab.PurchaseItemLoading.activeSelf);
+
+        PlayFabFunction.PurchaseItem("SC", 1000, "Car1");
+        PlayFabFunction.PurchaseItem("SC", 1000, "Bike1");
+        Fab.ShowVirtualCurrency("SC");
+        Assert.Equal("14000", Fab.m_MyCoinsSC[0].text);
     }
 
     [Fact]

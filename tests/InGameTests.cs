@@ -121,11 +121,20 @@ public class InGameTests
     }
 
     [Fact]
-    public void KickedPlayerIsToldAndDisconnected()
+    public void KickedPlayerIsToldAndDisconnectedOnlyByTheMasterOrAnAdmin()
     {
-        PlayerSetup player = Play.InRoom(1);
-        player.photonView.Execute("KickPlayer", new object[0]);
-        Assert.True(player.s_PlayerOthers.c_CanvasPlayer.YouKicked.activeSelf);
+        PlayerSetup player = Play.InRoom(1, others: 2);
+        PhotonPlayer master = PhotonNetwork.playerList[0], plain = PhotonNetwork.playerList[1];
+        GameObject youKicked = player.s_PlayerOthers.c_CanvasPlayer.YouKicked;
+        player.photonView.Execute("KickPlayer", new object[0], plain);
+        Assert.False(youKicked.activeSelf);
+        PhotonNetwork.InstantiateFor(plain, "Player", new Vector3(5, 1, 0), Quaternion.identity, new object[] { 0, true });
+        Play.Frames();
+        player.photonView.Execute("KickPlayer", new object[0], plain);
+        Assert.True(youKicked.activeSelf);
+        youKicked.SetActive(false);
+        player.photonView.Execute("KickPlayer", new object[0], master);
+        Assert.True(youKicked.activeSelf);
         Engine.Run(2.9f);
         Assert.True(PhotonNetwork.connected);
         Engine.Run(0.2f);
@@ -161,7 +170,9 @@ public class InGameTests
         Assert.False(ObscuredPrefs.HasKey("Coins"));
         console.MoneyForPlayerText.text = "500";
         me.GiveMoney();
-        me.GiveMoney();
+        Assert.False(ObscuredPrefs.HasKey("Coins"));
+        admin.GetComponent<PhotonView>().Execute("RpcGiveMoney", new object[] { 500 }, other);
+        admin.GetComponent<PhotonView>().Execute("RpcGiveMoney", new object[] { 500 }, other);
         Assert.Equal(1000, ObscuredPrefs.GetInt("Coins"));
         them.GiveMoney();
         Assert.Equal(other, PhotonNetwork.SentRpcs.Last(r => r.method == "RpcGiveMoney").player);
@@ -169,6 +180,8 @@ public class InGameTests
         console.ObjectPlayerList();
         console.ObjectForPlayerText.text = "Car3";
         console.m_ListPlayerGiveObjects[0].GetComponent<PlayerListFunction>().GiveVechile();
+        Assert.False(ObscuredPrefs.HasKey("Car3"));
+        admin.GetComponent<PhotonView>().Execute("RpcGiveVechile", new object[] { "Car3" }, other);
         Assert.Equal(1, ObscuredPrefs.GetInt("Car3"));
         console.m_ListPlayerGiveObjects[1].GetComponent<PlayerListFunction>().GiveVechile();
         Assert.Equal(new object[] { "Car3" }, PhotonNetwork.SentRpcs.Last().args);

@@ -234,12 +234,14 @@ public class MapTests
     {
         PlayerSetup player = Play.Single();
         Play.Aim(player, new Vector3(0, 1, 0), 45);
-        player.SpawnObject("Props1");
-        Assert.Equal(1, Count("Props1(Clone)"));
-
         player.SpawnObject("Car1");
         Assert.True(player.s_PlayerOthers.c_CanvasPlayer.YouDontHaveCar.activeSelf);
-        player.s_PlayerAdminConsole.RpcGiveVechile("Car1");
+
+        Play.AdminGift("RpcGiveVechile", "Car1");
+        player = Play.Single(reset: false);
+        Play.Aim(player, new Vector3(0, 1, 0), 45);
+        player.SpawnObject("Props1");
+        Assert.Equal(1, Count("Props1(Clone)"));
         player.SpawnObject("Car1");
         GameObject car = GameObject.Find("Car1(Clone)");
         Assert.True(car.transform.position.y > 3);

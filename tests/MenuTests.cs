@@ -271,7 +271,7 @@ public class MenuTests
         Assert.False(ObscuredPrefs.HasKey("P250_Skin2"));
 
         // Local coins come as a gift in a room; the shop keeps them.
-        Play.InRoom(1, reset: false).s_PlayerAdminConsole.RpcGiveMoney(6000);
+        Play.AdminGift("RpcGiveMoney", 6000);
         Engine.Load("Menu");
         Play.Frames();
         shops = Play.Find<Shops>();
@@ -302,7 +302,8 @@ public class MenuTests
     [Fact]
     public void OwnedItemFiltersHideWhatIsNotOwned()
     {
-        Play.Single().s_PlayerAdminConsole.RpcGiveVechile("Car2");
+        Play.Reset();
+        Play.AdminGift("RpcGiveVechile", "Car2");
         Engine.Load("Menu");
         Play.Frames();
         CheckForHave have = Play.Find<CheckForHave>();

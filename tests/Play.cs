@@ -51,10 +51,23 @@ public static class Play
         return Manager.Instance.PlayerSetup;
     }
 
-    /// <summary>Starts a map in single play and returns the local player after its first frame.</summary>
-    public static PlayerSetup Single(string map = "f_desert")
+    /// <summary>An admin in a room sends this client the admin console's gift RPC (coins or a vehicle),
+    /// then the client leaves the room and is back in the menu; the prefs keep the gift.</summary>
+    public static void AdminGift(string rpc, object what)
     {
-        Start(map);
+        InRoom(1, reset: false, others: 1);
+        PhotonPlayer admin = PhotonNetwork.playerList[0];
+        GameObject copy = PhotonNetwork.InstantiateFor(admin, "Player", new Vector3(5, 1, 0), Quaternion.identity, new object[] { 0, true });
+        copy.GetComponent<PhotonView>().Execute(rpc, new[] { what }, admin);
+        PhotonNetwork.Disconnect();
+        Frames(2);
+    }
+
+    /// <summary>Starts a map in single play and returns the local player after its first frame.</summary>
+    public static PlayerSetup Single(string map = "f_desert", bool reset = true)
+    {
+        if (reset) Reset();
+        Engine.Load(map);
         Frames();
         return Manager.Instance.PlayerSetup;
     }

@@ -1,6 +1,6 @@
 // Stand-in for Photon PUN, the game server and its client: an in-process loopback server written
 // from this project's calls, not Photon's code. Connecting, the lobby, rooms with their custom
-// properties and player limit, the room list, RPCs, ownership and network instantiation all happen
+// properties and player limit, the room list, RPCs (with their sender), ownership and network instantiation all happen
 // in this process; the callbacks (OnConnectedToMaster, OnJoinedLobby, OnJoinedRoom, ...) are
 // broadcast to every active behaviour in the next frame. Rooms and players of other clients are put
 // on the server by stand-in calls (AddServerRoom, AddPlayer), as the host or a test would. Each send
@@ -86,7 +86,7 @@ public class Room : RoomInfo
     }
 }
 
-public struct PhotonMessageInfo { }
+public struct PhotonMessageInfo { public PhotonPlayer sender; }
 
 /// <summary>A real queue: what one copy writes, another reads in the same order.</summary>
 public class PhotonStream
@@ -158,16 +158,19 @@ public class PhotonView : UnityEngine.MonoBehaviour
         }
     }
 
-    /// <summary>Runs the [PunRPC] method of that name on this view's object, as a received RPC.</summary>
-    public void Execute(string methodName, object[] parameters)
+    /// <summary>Runs the [PunRPC] method of that name on this view's object, as a received RPC from the
+    /// sender (this client when none is named); a method whose last parameter is a PhotonMessageInfo gets it.</summary>
+    public void Execute(string methodName, object[] parameters, PhotonPlayer sender = null)
     {
+        object[] withInfo = parameters.Append(new PhotonMessageInfo { sender = sender ?? PhotonNetwork.player }).ToArray();
         foreach (UnityEngine.MonoBehaviour mb in gameObject.GetComponents<UnityEngine.MonoBehaviour>())
             for (Type t = mb.GetType(); t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
             {
                 MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == methodName && x.IsDefined(typeof(PunRPC)) && x.GetParameters().Length == parameters.Length);
+                    .FirstOrDefault(x => x.Name == methodName && x.IsDefined(typeof(PunRPC)) && (x.GetParameters().Length == parameters.Length
+                        || x.GetParameters().Length == withInfo.Length && x.GetParameters().Last().ParameterType == typeof(PhotonMessageInfo)));
                 if (m == null) continue;
-                try { m.Invoke(mb, parameters); }
+                try { m.Invoke(mb, m.GetParameters().Length == parameters.Length ? parameters : withInfo); }
                 catch (TargetInvocationException e) { Engine.Exceptions.Add(e.InnerException); Debug.LogException(e.InnerException); }
                 return;
             }
