@@ -107,7 +107,7 @@ public static class Prefabs
             SitDownItem seat = go.AddComponent<SitDownItem>();
             seat.m_maxPlayersSitDown = 2;
             seat.sitDownPointPosition = new[] { new Vector3(0, 0.5f, 0), new Vector3(0.6f, 0.5f, 0) };
-            seat.sitDownPoinRotation = new[] { Quaternion.identity, Quaternion.identity };
+            seat.sitDownPoinRotation = new[] { Quaternion.Euler(0, 90, 0), Quaternion.identity };
             seat.AnimmationNumber = 2;
         }
         if (name == "PropsDoor")

@@ -22,8 +22,8 @@ public class HellicopterFunctions : Transport, IExplodable {
 		}
 		if (active) {
 
-		} else {
-			// Runs whenever anyone leaves, passenger or driver.
+		} else if (driver) {
+			// Runs when the driver leaves.
 			s_HelliController.ExitHelicopter();
 		}
 		

@@ -309,9 +309,14 @@ public class PlayerSetup : Photon.MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.E))
         {
-            if (!m_InCar)
+            if (!m_InCar && !b_InObject)
             {
                 SitDownVechile();
+            }
+            else if (b_InObject)
+            {
+                StopCoroutine("IEOutWithObject");
+                StartCoroutine("IEOutWithObject", 0.2f);
             }
             else
             {
@@ -1391,7 +1396,7 @@ public class PlayerSetup : Photon.MonoBehaviour
             OutWithObject2();
             c_EscapeMenu.ObjectCanvasOther.SetActive(false);
         }
-        if (b_ImDriver)
+        if (m_InCar)
         {
             OutWithCar2();
             c_EscapeMenu.CanvasCarController.SetActive(false);

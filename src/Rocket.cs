@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class Rocket : MonoBehaviour 
@@ -18,7 +19,7 @@ public class Rocket : MonoBehaviour
 	public float m_ExplosionRadius = 10f;
 	// The maximum distance away from the explosion tanks can be and are still affected.
 	
-	 Rigidbody currentRigidbody;
+	 List<Rigidbody> currentRigidbody = new List<Rigidbody>();
 
     private void Start ()
 	{
@@ -38,9 +39,9 @@ public class Rocket : MonoBehaviour
 			{
 				targetRigidbody=col[i].GetComponent<Rigidbody>();
 			}
-		if(!targetRigidbody||targetRigidbody== currentRigidbody)
+		if(!targetRigidbody||currentRigidbody.Contains(targetRigidbody))
 		continue;
-				currentRigidbody=targetRigidbody;
+				currentRigidbody.Add(targetRigidbody);
 			if(targetRigidbody.gameObject.tag=="Player")
 			{
 				m_ExplosionForce=8000f;

@@ -8,6 +8,6 @@ public class RotateObject : MonoBehaviour {
 	}
 	void Update () {
 		transform.localRotation = 
-			Quaternion.EulerAngles (0,0,(transform.localRotation.eulerAngles.z * Speed) * Time.deltaTime);
+			Quaternion.Euler (0,0,transform.localRotation.eulerAngles.z + Speed * Time.deltaTime);
 	}
 }

@@ -25,7 +25,7 @@ public class SitDownItem : Photon.MonoBehaviour {
             sitDownPoints[i] = new GameObject();
             sitDownPoints[i].transform.SetParent(gameObject.transform);
             sitDownPoints[i].transform.localPosition = new Vector3(sitDownPointPosition[i].x, sitDownPointPosition[i].y, sitDownPointPosition[i].z);
-            sitDownPoints[i].transform.localRotation = Quaternion.Euler(sitDownPoinRotation[i].x, sitDownPoinRotation[i].y, sitDownPoinRotation[i].z);
+            sitDownPoints[i].transform.localRotation = sitDownPoinRotation[i];
         }
     }
     [UsedImplicitly, PunRPC]

@@ -26,10 +26,6 @@ public class TrainSimulator : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-	}
-    void FixedUpdate()
-    {
-        
         if (Input.GetKeyDown("e"))
         {
             acceleration++;
@@ -41,6 +37,9 @@ public class TrainSimulator : MonoBehaviour {
         if (Input.GetKeyDown("r"))
         {
         }
+	}
+    void FixedUpdate()
+    {
         if (acceleration == -1)
         {
             acc = -0.001f;
@@ -133,7 +132,8 @@ public class TrainSimulator : MonoBehaviour {
     }
 
     int MoveTransformTowardsWaypoin(Transform tpartTF, int currentWaypoin){
-        currentSpeed += startCurve.Evaluate((Time.time-starTime)/10) * acc;
+        if (tpartTF == trainparts[0].transform)
+            currentSpeed += startCurve.Evaluate((Time.time-starTime)/10) * acc;
         
         if (currentSpeed != 0 && currentSpeed <= 0 )
         {

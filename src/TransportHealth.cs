@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class TransportHealth : Health {
@@ -46,13 +47,15 @@ public class TransportHealth : Health {
     private void Explodable()
     {
         Collider[] colliders = Physics.OverlapSphere(transform.position, explosionRadius, ExploerMask);
+        List<Rigidbody> exploded = new List<Rigidbody>();
         for (int i = 0; i < colliders.Length; i++)
         {
             Rigidbody targetRigibody = GetPerent(colliders[i].transform).GetComponent<Rigidbody>();
             if (!targetRigibody)
                 targetRigibody = colliders[i].GetComponent<Rigidbody>();
-            if (!targetRigibody)
+            if (!targetRigibody || exploded.Contains(targetRigibody))
                 continue;
+            exploded.Add(targetRigibody);
             Debug.Log("Target rig" + targetRigibody.transform.name);
             if (targetRigibody.tag == "Player" || targetRigibody.tag == "Car" || targetRigibody.tag == "Helicopter")
             {

@@ -125,6 +125,10 @@ public class MapTests
         player.s_PlayerShooter.Fire();
         Assert.Contains(PhotonNetwork.SentRpcs, r => r.method == "FireBazooka");
         Assert.NotNull(Play.Find<Rocket>());
+        new GameObject("Wheel").AddComponent<BoxCollider>().transform.SetParent(Car().transform, false);
+        PhotonNetwork.SentRpcs.Clear();
+        Engine.Run(1f);
+        Assert.Single(PhotonNetwork.SentRpcs, r => r.method == "TakeDamage" && r.view == Car().photonView);
     }
 
     [Fact]

@@ -112,6 +112,14 @@ public class VehicleTests
         typeof(PhotonView).GetField("owner_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(heli.photonView, other);
         player.CarButtonSitDown();
         Engine.Run(0.3f);
+        heli.GetComponent<PhotonView>().Execute("SitDownVechile", new object[] { "Other" });
+        PressE(player, -12);
+        Assert.True(player.m_InCar);
+        player.s_PlayerHealth.TakeDamage(1000, Vector3.zero);
+        Assert.False(player.m_InCar);
+        Assert.False(At<HelicopterPlayerController>("Helicopter1").Exited);
+        heli.GetComponent<PhotonView>().Execute("ExitVechile", new object[] { "Other" });
+        player.RespawnPlayer();
         PressE(player, -12);
         Assert.True(player.b_ImDriver);
         Assert.True(heli.photonView.isMine);
@@ -137,6 +145,8 @@ public class VehicleTests
         player.transform.position = new Vector3(0, 1, 5);
         Transport car = At<Transport>("Car1");
         Rigidbody prop = GameObject.Find("Props1").GetComponent<Rigidbody>();
+        BoxCollider head = new GameObject("Head").AddComponent<BoxCollider>();
+        head.transform.SetParent(player.transform, false);
         car.TakeDamage(1000, Vector3.zero);
         Assert.True(car.isDead);
         Engine.Run(1.1f);
@@ -147,6 +157,7 @@ public class VehicleTests
         Engine.Run(4f);
         Assert.True(car == null);
 
+        head.enabled = false;
         PressE(player, -12);
         Transport heli = At<Transport>("Helicopter1");
         Assert.True(player.b_ImDriver);
@@ -169,6 +180,7 @@ public class VehicleTests
         SitDownItem chair = At<SitDownItem>("PropsChair");
         PressE(player, 40, 6);
         Assert.True(player.b_InObject);
+        Assert.Equal(90f, player.transform.eulerAngles.y, 1);
         Assert.Equal(player.gameObject, chair.playerOwner);
         Assert.Equal("Me", chair.m_playerSitDownNow[0]);
         Assert.True(player.c_EscapeMenu.ObjectCanvasOther.activeSelf);
@@ -260,10 +272,12 @@ public class VehicleTests
         PlayerSetup player = Play.Single();
         Transform windmill = GameObject.Find("Windmill").transform;
         Renderer water = GameObject.Find("Water").GetComponent<Renderer>();
+        Transform fan = GameObject.Find("Fan").transform;
         player.m_Camera.fieldOfView = 50;
-        float offset = water.material.mainTextureOffset.y;
+        float offset = water.material.mainTextureOffset.y, fanAngle = fan.localEulerAngles.z;
         Play.Frames(10);
         Assert.NotEqual(Quaternion.identity, windmill.rotation);
+        Assert.Equal(fanAngle + 2f, fan.localEulerAngles.z, 1);
         Assert.Equal(offset + 1f, water.material.mainTextureOffset.y, 2);
         Assert.Equal(50f, GameObject.Find("SkyboxCamera").GetComponent<Camera>().fieldOfView);
 
