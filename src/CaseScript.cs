@@ -344,7 +344,7 @@ public class CaseScript : MonoBehaviour
         {
             int rnd = UnityEngine.Random.Range(0, 1000);
             int index = 0;
-            if (rnd <= 40)
+            if (rnd <= 100)
             {
                 index = 0;
                 int randomSprite = UnityEngine.Random.Range(0, Items.CommonItem.Length);

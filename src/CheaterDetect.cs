@@ -36,7 +36,7 @@ public class CheaterDetect : MonoBehaviour {
         {
             return;
         }
-        XmlTextReader reader = new XmlTextReader(folder + fileName);
+        using XmlTextReader reader = new XmlTextReader(folder + fileName);
         reader.XmlResolver = null;
         XmlDocument doc = new XmlDocument();
         doc.Load(reader);

@@ -116,7 +116,7 @@ public class Lobby : Photon.MonoBehaviour
         CurrentPlayersInRoom = (int)(_menupanel.PlayerCountSlider.value = 6);
         _menupanel.PlayerCountTextSlider.text = string.Empty + CurrentPlayersInRoom;
 
-        for(int i = 0; i < flags.Length; i++)
+        for(int i = 0; i < flag.Length; i++)
         {
             flag[i].sprite = flags[(int)s_LocalManager.language - 1];
         }
@@ -198,7 +198,7 @@ public class Lobby : Photon.MonoBehaviour
     {
         s_LocalManager.NextLanguage();
         
-        for(int i =0; i < flags.Length; i++)
+        for(int i =0; i < flag.Length; i++)
         {
             flag[i].sprite = flags[(int)s_LocalManager.language - 1];
         }

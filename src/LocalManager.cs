@@ -83,8 +83,6 @@ public class LocalManager : MonoBehaviour
             Debug.LogError("Файл Уже Создан");
             return;
         }
-        XmlTextWriter textWriter = new XmlTextWriter(full_path, System.Text.Encoding.UTF8);
-        textWriter.Formatting = Formatting.Indented;
         XmlDocument xmlDocument = new XmlDocument();   // Создаём DOM-документ
         XmlNode root = xmlDocument.CreateElement("Words"); // Создаём корневой узел
         xmlDocument.AppendChild(root); // Добавляем его в документ
@@ -101,6 +99,8 @@ public class LocalManager : MonoBehaviour
             root.AppendChild(new_key);
         }
 
+        XmlTextWriter textWriter = new XmlTextWriter(full_path, System.Text.Encoding.UTF8);
+        textWriter.Formatting = Formatting.Indented;
         xmlDocument.Save(textWriter);
         textWriter.Close();
     }

@@ -174,8 +174,9 @@ public class LobbyTests
     public void OlderLobbyConnectsListsAndCreates()
     {
         Play.Start("Lobby");
-        Play.Frames();
         Lobby lobby = Play.Find<Lobby>();
+        lobby.flag = new[] { lobby.flag[0] };
+        Play.Frames();
         Assert.Equal("6", lobby._menupanel.PlayerCountTextSlider.text);
         Sprite flag = lobby.flag[0].sprite;
         lobby.ChangeLanguage();
