@@ -309,14 +309,9 @@ public class PlayerSetup : Photon.MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.E))
         {
-            if (!m_InCar && !b_InObject)
+            if (!m_InCar)
             {
-                SitDownVechile();
-            }
-            else if (b_InObject)
-            {
-                StopCoroutine("IEOutWithObject");
-                StartCoroutine("IEOutWithObject", 0.2f);
+                CarButtonSitDown();
             }
             else
             {
